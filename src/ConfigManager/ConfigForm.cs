@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using System.IO;
 using InteropDLL;
 using Zip2GoNS;
-using Zip2Go.Common.Messages;
 using Zip2Go.Common.Resources;
-using AppSettingsManager;
 
 namespace ConfigManager
 {
@@ -40,8 +38,8 @@ namespace ConfigManager
 		private System.Windows.Forms.CheckBox cbxDoNotPromptSaveOnDirtyFile;
 
 		public ConfigSettings configSettings = new ConfigSettings();
-		private PersistUI.FormPersistence formPersistence;
-		private AppSettingsManager.AppSettingsManager appSettings;
+		private FormPersistence formPersistence;
+		private AppSettingsManager appSettings;
 
 
 		public ConfigForm()
@@ -67,7 +65,7 @@ namespace ConfigManager
 				//
 				// Register Form Persistence
 				//
-				formPersistence = new PersistUI.FormPersistence(this, Path.Combine(PathData.GetXRegKeyName(), PathData.AppRegistryKey), true);
+				formPersistence = new FormPersistence(this, Path.Combine(PathData.GetXRegKeyName(), PathData.AppRegistryKey), true);
 
 				LoadUIStrings();
 				SetStyle(ControlStyles.SupportsTransparentBackColor, true);
@@ -279,7 +277,7 @@ namespace ConfigManager
 		{
 			int val = 0;
 			string configFile = configSettings.ConfigFile;
-			appSettings = new AppSettingsManager.AppSettingsManager(configFile);
+			appSettings = new AppSettingsManager(configFile);
 
 			//default folder
 			string outputFolder = (string) appSettings.GetValue("DefaultFolder", configSettings.OutputFolder);

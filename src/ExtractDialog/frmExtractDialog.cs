@@ -5,13 +5,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Security.Permissions;
 using Zip2Go;
-using Zip2Go.Common.Messages;
 using Zip2Go.Common.Resources;
 using FolderBrowser;
 using InteropDLL;
 using Zip2GoNS;
 using Microsoft.Win32;
-using PersistUI;
 
 namespace ExtractDialog
 {
@@ -57,7 +55,7 @@ namespace ExtractDialog
 	private System.Windows.Forms.ToolTip toolTipExtractDialog;
 	private System.Windows.Forms.Button buttonHelp;
   private System.Windows.Forms.ImageList imageList_16x16;
-  private PersistUI.FormPersistence formPersistence;
+  private FormPersistence formPersistence;
   public ExtractDialog.FormData			formData;
 
 	private System.Collections.ArrayList	PathList;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Diagnostics;
 using System.Windows.Forms;
-using Zip2Go.Common.Messages;
+using Zip2GoNS;
 using Zip2Go.Common.Resources;
 
 namespace FileScanNS

@@ -104,10 +104,10 @@ namespace HASPinfoNS
 
                     sw.WriteLine(Resources.Load(ResID.IDS_TXT_HASP_CONNECT));
 
-                    if (data.DorririaCONNECT.Enabled.ToLower() == "true")
+                    if (data.MastercamCONNECT.Enabled.ToLower() == "true")
                     {
-                        sw.WriteLine(string.Format(Resources.Load(ResID.IDS_TXT_HASP_EXPIRATION_DATE), data.DorririaCONNECT.ExpirationDate));
-                        sw.WriteLine(string.Format(Resources.Load(ResID.IDS_TXT_HASP_EXPIRED), data.DorririaCONNECT.Expired));
+                        sw.WriteLine(string.Format(Resources.Load(ResID.IDS_TXT_HASP_EXPIRATION_DATE), data.MastercamCONNECT.ExpirationDate));
+                        sw.WriteLine(string.Format(Resources.Load(ResID.IDS_TXT_HASP_EXPIRED), data.MastercamCONNECT.Expired));
                     }
                     else
                     {

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Xml.Serialization;
 using Zip2GoDataNS;
-using Zip2Go.Common.Messages;
+using Zip2GoNS;
 using Zip2Go.Common.Resources;
 
 namespace Zip2GoDataNS

@@ -26,6 +26,7 @@ namespace Zip2GoDataNS
 		public string MTB;
 		public string KMP;
 		public string FT;
+		public string WorkSpace;
 	}
 
 	//Contains all machines group settings.

@@ -34,8 +34,8 @@ namespace Zip2GoNS
             _k = k;
 			this.Name = Resources.Load(ResID.IDS_TITLE_ABOUT) + " " + Resources.Load(ResID.IDS_NETHOOKNAME);
 			labelZip2Go.Text = Resources.Load(ResID.IDS_NETHOOKDESC);
-			labelCopyright.Text = DorririaSettings.DorririaCopyright;
-            labelVersion.Text = DorririaSettings.DorririaVersion;
+			labelCopyright.Text = MastercamSettings.MastercamCopyright;
+            labelVersion.Text = MastercamSettings.MastercamVersion;
             Version assemblyVersion = Assembly.GetExecutingAssembly().GetName().Version;
             labelVersionNumber.Text = "v" + assemblyVersion.ToString();
 		}

@@ -5,6 +5,7 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using Zip2Go.Common.Resources;
+using Zip2GoDataNS;
 
 namespace Zip2GoNS
 {

@@ -28,6 +28,27 @@ namespace Zip2GoNS
         private static string _regKey = MastercamSettings.MastercamRegistryKey;
         private static string _AppRegistryKey = "Zip2Go";
 
+        public const int MAX_PATH = 260;
+        public const string EXE = ".EXE";
+        public const string DLL = ".DLL";
+
+        // Product names of the machine groups, upper case.
+        public const string PT_MILL = "MILL";
+        public const string PT_LATHE = "LATHE";
+        public const string PT_ROUTER = "ROUTER";
+        public const string PT_WIRE = "WIRE";
+        public const string PT_MILLTURN = "MILL-TURN";
+        public const string PT_ART = "ART";
+        public const string PT_MCAMFORSW = "MCAMFORSW";
+
+        // Folders of the host's installation.
+        public const string RESOURCES = "RESOURCES";
+        public const string CHOOKS = "CHOOKS";
+        public const string CHOOKS_CD_COMPARE = "CHOOKS\\CD_COMPARE";
+        public const string CHOOKS_ZIP2GO = "CHOOKS\\ZIP2GO";
+        public const string CONFIG = "CONFIG";
+        public const string HELP = "HELP";
+
         #region * properties *
         public static string AppRegistryKey
         {

@@ -10,6 +10,7 @@ namespace Zip2GoNS
   public class ShellAPI
   {
     public const int FILE_ATTRIBUTE_NORMAL = 0x00000080;
+    public const int S_OK = 0;
 
     /// <summary>
     /// Attribute flags for IShellFolder.GetAttributesOf; the mask members overlap single flags,

@@ -190,7 +190,7 @@ namespace Zip2GoNS {
 
         // IDHELP
         private void HelpButtonClick(object sender, EventArgs e) {
-            CHook.GetDialogHelp(System.IO.Path.Combine(DorririaSettings.HelpFilePath, DorririaSettings.DorririaHelpFile), IDD_DialogExtractHelp);
+            CHook.GetDialogHelp(System.IO.Path.Combine(MastercamSettings.HelpFilePath, MastercamSettings.MastercamHelpFile), IDD_DialogExtractHelp);
         }
 
         // Set focus.

@@ -149,6 +149,8 @@ namespace Zip2Go.Common.Resources
         public static int IDS_TITLE_CONFIGURE = 2015;
         public static int IDS_LABEL_OUTPUTFOLDER = 2016;
         public static int IDS_LABEL_RECENTFILES = 2017;
+        public static int IDS_LABEL_RECENTFILES1 = 2017;
+        public static int IDS_LABEL_RECENTFILES2 = 2018;
         public static int IDS_LABEL_VIEWTYPES = 2019;
         public static int IDS_BTN_BROWSE = 2020;
         /// <summary>
@@ -220,6 +222,7 @@ namespace Zip2Go.Common.Resources
 
         // String Table IDs for Extraction Dialog
         public static int IDS_EXTRACT_DIALOG_TITLE = 2200;
+        public static int IDS_EXTRACT_BUTTON_EXTRACT = 2201;
         public static int IDS_FILES_GROUP = 2204;
         /// <summary>
         /// The three file options and three checkbox options run in matching order, so option N of
