@@ -493,7 +493,7 @@ namespace GalmeVik
                 else
                 {
                     foundFilePath = Path.Combine(Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.ToolsFolder), filename);
-                    subFolderName = Path.Combine(welrivikSharedFolder, foundFilePath);
+                    subFolderName = Path.Combine(welrivikSharedFolder, MastercamPaths.ToolsFolder, filename);
                 }
             }
             else if (MastercamPaths.AssociatedPostFileExtensions.Contains(fileExtension))

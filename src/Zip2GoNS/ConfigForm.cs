@@ -222,7 +222,7 @@ namespace Zip2GoNS
                 {
                     if (_configFile != string.Empty)
                         return _configFile;
-                    string str = Mastercam.IO.SettingsManager.UserDirectory + "CONFIG\\" + "\\";
+                    string str = Path.Combine(Mastercam.IO.SettingsManager.UserDirectory, "CONFIG");
 
                     if (!Directory.Exists(str))
                     {

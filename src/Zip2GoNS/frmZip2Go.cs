@@ -590,10 +590,8 @@ namespace Zip2GoNS
             if (!fileDialog.GetSaveFileName())
                 return;
 
+            // The Save As dialog has asked before an existing archive is replaced.
             string zipFile = fileDialog.FileName;
-            if (File.Exists(zipFile) && Messages.MsgBox(Resources.Load(ResID.IDS_MSG_FILE_EXISTS) + "\n\n" + zipFile, ResID.IDS_MSG_REPLACE_FILE,
-                                                        MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
-                return;
             configForm.SaveConfig(Path.GetDirectoryName(zipFile), Path.GetExtension(zipFile));
             if (CreateReportZ2G(data, zipFile))
                 OpenArchive(zipFile);

@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Serialization;
 using Microsoft.Win32;
 using Xunit;
+using Zip2GoDataNS;
 using Zip2GoNS;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -9,17 +14,64 @@ using Zip2GoNS;
 namespace Zip2Go.Tests
 {
     /// <summary>
-    /// The host as HostRunner sets it up, in a folder of its own for this test run.
+    /// The host as HostRunner sets it up, in a folder of its own for this test run, with a part
+    /// whose post names two associated files.
     /// </summary>
     public static class TestHost
     {
         public static readonly string Folder = Path.Combine(Path.GetTempPath(), "Zip2GoTests-" + Guid.NewGuid().ToString("N"));
+        public static readonly string OutputFolder = Path.Combine(Folder, "out");
+        public static readonly string Shared = Path.Combine(Folder, "shared");
+        public static readonly string PartDescription = Path.Combine(Folder, "part.xml");
 
         static TestHost()
         {
             Environment.SetEnvironmentVariable("Z2G_HOST_DIR", Folder);
             HostRunner.Host.Setup();
             Registry.CurrentUser.DeleteSubKeyTree(MastercamSettings.MastercamRegistryKey + "\\" + PathData.AppRegistryKey, false);
+            Directory.CreateDirectory(OutputFolder);
+            ConfigForm configForm = new ConfigForm(false);
+            configForm.ReadConfig();
+            configForm.SaveConfig(OutputFolder, ".ZIP");
+        }
+
+        /// <summary>
+        /// Describes an open part with one machine group per post given (posts are made in the
+        /// shared Posts folder, each naming a machine and a tool library).
+        /// </summary>
+        public static void OpenPart(params string[] posts)
+        {
+            string part = WriteFile(Path.Combine(Folder, "parts", "bracket.welrivik"), "part");
+            WriteFile(Path.Combine(Shared, "CNC_MACHINES", "mill.welrivik-mmd"), "machine");
+            WriteFile(Path.Combine(Shared, "Tools", "tools.tooldb"), "tools");
+            Zip2GoData data = new Zip2GoData { FileData = new CommonFiles { MCX = part, CFG = Path.Combine(Folder, "missing.config") } };
+            data.MachineGroups = posts.Select(post => new MachineGroupData
+            {
+                ProductName = "Mill",
+                GroupName = "Group " + post,
+                Comment = "_blank_",
+                PST = WriteFile(Path.Combine(Shared, "Posts", post + ".pst"),
+                    "[POST_VERSION] #DO NOT MOVE# V23.00 P0 E1\n# Associated File List$\n#   mill.welrivik-mmd\n#   tools.tooldb\n# Associated File List$\n"),
+                MD = Path.Combine(Shared, "CNC_MACHINES", "mill.welrivik-mmd"),
+                Operations = new[] { new OperationData { GroupName = "Toolpath Group-1", Type = "Contour", Comment = "_blank_", ToolPathName = "T1" } }
+            }).ToArray();
+            using (StreamWriter writer = new StreamWriter(PartDescription))
+            {
+                new XmlSerializer(typeof(Zip2GoData)).Serialize(writer, data);
+            }
+            Environment.SetEnvironmentVariable("Z2G_PART", PartDescription);
+        }
+
+        public static void ClosePart()
+        {
+            Environment.SetEnvironmentVariable("Z2G_PART", null);
+        }
+
+        public static string WriteFile(string path, string text)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, text);
+            return path;
         }
 
         /// <summary>
@@ -31,6 +83,37 @@ namespace Zip2Go.Tests
             window.OpenDroppedFile = openDroppedFile;
             Assert.True(window.InitializeStartup());
             return window;
+        }
+
+        public static string[] EntryNames(string archive)
+        {
+            using (System.IO.Compression.ZipArchive zip = System.IO.Compression.ZipFile.OpenRead(archive))
+            {
+                return zip.Entries.Select(entry => entry.FullName).OrderBy(name => name).ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Runs the action and answers each modal dialog it shows as the user would with the
+        /// given result; returns the dialogs' titles.
+        /// </summary>
+        public static List<string> AnswerDialogs(DialogResult answer, Action action)
+        {
+            List<string> titles = new List<string>();
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (sender, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(form => form.Modal).ToList())
+                    {
+                        titles.Add(form.Text);
+                        form.DialogResult = answer;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return titles;
         }
     }
 }
