@@ -129,12 +129,14 @@ namespace Zip2GoNS
         public void LoadFromRegistry()
         {
             RegistryMgr registry = new RegistryMgr(registryKeyName);
+            string[] filenames = new string[maxEntries];
+            for (int number = 0; number < maxEntries; number++)
+                filenames[number] = registry.ReadFromRegistry("File" + (number + 1));
             // The oldest goes in first, so File1 ends up on top.
-            for (int number = maxEntries; number >= 1; number--)
+            for (int number = maxEntries - 1; number >= 0; number--)
             {
-                string filename = registry.ReadFromRegistry("File" + number);
-                if (filename != string.Empty)
-                    AddFile(filename);
+                if (filenames[number] != string.Empty)
+                    AddFile(filenames[number]);
             }
         }
 

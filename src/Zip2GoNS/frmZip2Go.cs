@@ -58,6 +58,7 @@ namespace Zip2GoNS
         private ConfigForm configForm;
         private MruMenuInline mruMenu;
         private FormPersistence formPersistence;
+        private ViewDialog viewDialog;
         private string archiveFile = string.Empty;
         #endregion
 
@@ -314,7 +315,7 @@ namespace Zip2GoNS
         /// Lists the file entries of the archive. A file that is no readable zip leaves the list as
         /// it was and returns false.
         /// </summary>
-        private bool OpenArchive(string filename)
+        internal bool OpenArchive(string filename)
         {
             List<ListViewItem> items = new List<ListViewItem>();
             try
@@ -401,7 +402,7 @@ namespace Zip2GoNS
         /// <summary>
         /// Shows the text of an entry whose type is one of the viewable types.
         /// </summary>
-        private void ViewEntry(ListViewItem item)
+        internal void ViewEntry(ListViewItem item)
         {
             ZipArchiveEntry listed = (ZipArchiveEntry)item.Tag;
             string type = Path.GetExtension(listed.Name).TrimStart('.').ToUpper();
@@ -414,10 +415,15 @@ namespace Zip2GoNS
             {
                 text = reader.ReadToEnd();
             }
-            ViewDialog viewDialog = new ViewDialog();
+            // One viewer shows each entry in turn; its OK button hides it.
+            if (viewDialog == null || viewDialog.IsDisposed)
+            {
+                viewDialog = new ViewDialog();
+                viewDialog.Owner = this;
+            }
             viewDialog.Text = Resources.Load(ResID.IDS_TITLE_VIEW_DIALOG) + " - " + listed.Name;
             viewDialog.SetContent(text);
-            viewDialog.ShowDialog(this);
+            viewDialog.Show();
         }
 
         /// <summary>
@@ -432,7 +438,7 @@ namespace Zip2GoNS
         /// <summary>
         /// Selects the entries whose names match the mask; the selection made before stays.
         /// </summary>
-        private void SelectGroup(string mask)
+        internal void SelectGroup(string mask)
         {
             foreach (ListViewItem item in listView.Items)
             {
