@@ -48,7 +48,7 @@ namespace FolderBrowser
                 // The root shell field is static, so creating another root item replaces it for
                 // all items.
                 m_shRootShell = null;
-                hr = ShellAPI.SHGetDesktopFolder(ref m_shRootShell);
+                hr = ShellAPI.SHGetDesktopFolder(out m_shRootShell);
 
                 if (hr != ShellAPI.S_OK)
                 {

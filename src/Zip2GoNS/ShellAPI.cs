@@ -113,7 +113,7 @@ namespace Zip2GoNS
     public static extern int SendMessage(IntPtr pWnd, uint uMsg, uint wParam, IntPtr lParam);
 
     [DllImport("shell32.dll", SetLastError = false)]
-    public static extern int SHGetDesktopFolder(ref IShellFolder ppshf);
+    public static extern int SHGetDesktopFolder(out IShellFolder ppshf);
 
     [DllImport("shell32.dll")]
     public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttribs, out SHFILEINFO psfi, uint cbFileInfo, SHGFI uFlags);

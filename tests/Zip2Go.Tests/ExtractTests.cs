@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+using Zip2Go.Common;
+using Zip2GoNS;
+
+namespace Zip2Go.Tests
+{
+    public class ExtractTests
+    {
+        private static readonly string Target = Path.Combine(TestHost.Folder, "extracted");
+
+        private static frmZip2Go OpenWindow(string name)
+        {
+            if (Directory.Exists(Target))
+                Directory.Delete(Target, true);
+            frmZip2Go window = TestHost.StartWindow();
+            window.Show();
+            window.OpenArchive(BrowseTests.MakeArchive(name));
+            return window;
+        }
+
+        private static string[] Extracted() =>
+            Directory.GetFiles(Target, "*", SearchOption.AllDirectories).Select(file => file.Substring(Target.Length + 1)).OrderBy(file => file).ToArray();
+
+        private static FormData Choices(ExtractOption option, bool useFolderNames, string fileSpec = null) =>
+            new FormData { ExtractToPath = Target, FilesOption = (int)option, UseFolderNames = useFolderNames, FileSpec = fileSpec };
+
+        [Fact]
+        public void ExtractAllFilesKeepsTheFoldersAndSelectedFilesWithoutFoldersLandFlat()
+        {
+            using (frmZip2Go window = OpenWindow("extract.zip"))
+            {
+                window.ExtractFiles(Choices(ExtractOption.AllFiles, true));
+                Assert.Equal(new[] { "a.txt", "c.bin", "sub/b.nc" }, Extracted());
+
+                Directory.Delete(Target, true);
+                window.SelectGroup("b.nc");
+                window.ExtractFiles(Choices(ExtractOption.Selected, false));
+                Assert.Equal(new[] { "b.nc" }, Extracted());
+                Assert.Equal("G0 X0 Y0", File.ReadAllText(Path.Combine(Target, "b.nc")));
+            }
+        }
+
+        [Fact]
+        public void FilterFilesTakesTheEntriesMatchingTheMaskWhateverTheCase()
+        {
+            using (frmZip2Go window = OpenWindow("filter.zip"))
+            {
+                window.ExtractFiles(Choices(ExtractOption.FilterFiles, true, "*.TXT"));
+                Assert.Equal(new[] { "a.txt" }, Extracted());
+            }
+        }
+
+        [Fact]
+        public void AnExistingFileIsSkippedWhenNewerReplacedWhenOverwritingAndElseAskedAbout()
+        {
+            using (frmZip2Go window = OpenWindow("existing.zip"))
+            {
+                string existing = TestHost.WriteFile(Path.Combine(Target, "a.txt"), "newer");
+                File.SetLastWriteTime(existing, DateTime.Now.AddDays(1));
+                FormData choices = Choices(ExtractOption.FilterFiles, false, "a.txt");
+
+                choices.SkipOlderFiles = true;
+                Assert.Empty(TestHost.AnswerDialogs(DialogResult.Yes, () => window.ExtractFiles(choices)));
+                Assert.Equal("newer", File.ReadAllText(existing));
+
+                choices.SkipOlderFiles = false;
+                Assert.Equal(new[] { "Replace file?" }, TestHost.AnswerDialogs(DialogResult.No, () => window.ExtractFiles(choices)));
+                Assert.Equal("newer", File.ReadAllText(existing));
+
+                choices.OverwriteFiles = true;
+                Assert.Empty(TestHost.AnswerDialogs(DialogResult.Yes, () => window.ExtractFiles(choices)));
+                Assert.Equal("hello text", File.ReadAllText(existing));
+            }
+        }
+
+        [Fact]
+        public void TheExtractDialogOffersSelectedFilesOnlyWhenSomeAreSelected()
+        {
+            using (TestHost.StartWindow())
+            using (frmExtractDialog none = new frmExtractDialog(Target, "x.zip", 0))
+            using (frmExtractDialog some = new frmExtractDialog(Target, "x.zip", 2))
+            {
+                Assert.Equal((int)ExtractOption.AllFiles, none.formData.FilesOption);
+                Assert.Equal((int)ExtractOption.Selected, some.formData.FilesOption);
+                Assert.Equal("Extract - x.zip", some.Text);
+            }
+        }
+
+        [Fact]
+        public void TheFolderTreeShowsTheSubFoldersOfTheDesktopAndExpandsThem()
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            string desktop = Path.Combine(TestHost.Folder, "desktop");
+            Directory.CreateDirectory(Path.Combine(desktop, "Projects", "one"));
+            Directory.CreateDirectory(Path.Combine(desktop, "Documents"));
+            Directory.CreateDirectory(Path.Combine(desktop, ".hidden"));
+            TestHost.WriteFile(Path.Combine(desktop, "file.txt"), "not a folder");
+            Environment.SetEnvironmentVariable("HOME", desktop);
+            try
+            {
+                using (FolderBrowser.ExplorerTreeView tree = new FolderBrowser.ExplorerTreeView())
+                {
+                    var children = tree.TheRootChildren.Cast<FolderBrowser.ShellItem>().OrderBy(item => item.DisplayName).ToList();
+                    Assert.Equal(new[] { "Documents", "Projects" }, children.Select(item => item.DisplayName));
+                    Assert.Equal(new[] { false, true }, children.Select(item => item.HasSubFolder));
+                    Assert.Equal(Path.Combine(desktop, "Projects", "one"), children[1].GetSubFolders(children[1]).Cast<FolderBrowser.ShellItem>().Single().Path);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
+        [Fact]
+        public void DeleteTakesTheSelectedEntriesOutOfTheArchive()
+        {
+            using (frmZip2Go window = OpenWindow("delete.zip"))
+            {
+                window.SelectGroup("a.txt");
+                window.SelectGroup("c.bin");
+                window.DeleteSelectedEntries();
+                Assert.Equal(new[] { "sub/b.nc" }, TestHost.EntryNames(window.ArchiveFile));
+                Assert.Equal(new[] { "b.nc" }, window.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(item => item.Text));
+            }
+        }
+    }
+}
