@@ -130,9 +130,9 @@ namespace Zip2Go.Tests
                 ListViewItem text = List(window).Items.Cast<ListViewItem>().Single(item => item.Text == "a.txt");
                 ListViewItem binary = List(window).Items.Cast<ListViewItem>().Single(item => item.Text == "c.bin");
                 window.ViewEntry(binary);
-                Assert.DoesNotContain(Application.OpenForms.OfType<ViewDialog>(), form => form.Visible);
+                Assert.DoesNotContain(Application.OpenForms.OfType<ViewDialog>(), form => form.Visible && form.Owner == window);
                 window.ViewEntry(text);
-                ViewDialog viewer = Application.OpenForms.OfType<ViewDialog>().Single(form => form.Visible);
+                ViewDialog viewer = Application.OpenForms.OfType<ViewDialog>().Single(form => form.Visible && form.Owner == window);
                 Assert.Equal("View - a.txt", viewer.Text);
                 Assert.Equal("hello text", viewer.Controls.OfType<RichTextBox>().Single().Text);
             }

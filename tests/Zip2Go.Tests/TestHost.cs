@@ -33,6 +33,18 @@ namespace Zip2Go.Tests
             ConfigForm configForm = new ConfigForm(false);
             configForm.ReadConfig();
             configForm.SaveConfig(OutputFolder, ".ZIP");
+            AppDomain.CurrentDomain.DomainUnload += (sender, e) => CleanUp();
+            AppDomain.CurrentDomain.ProcessExit += (sender, e) => CleanUp();
+        }
+
+        /// <summary>
+        /// Takes the run's recent files and dialog settings out of the registry, and its folder away.
+        /// </summary>
+        private static void CleanUp()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(MastercamSettings.MastercamRegistryKey + "\\" + PathData.AppRegistryKey, false);
+            if (Directory.Exists(Folder))
+                Directory.Delete(Folder, true);
         }
 
         /// <summary>
