@@ -380,13 +380,20 @@ namespace Zip2GoNS
         {
             if (listView.SelectedItems.Count > 0)
             {
-                IEnumerable<ZipArchiveEntry> selected = listView.SelectedItems.Cast<ListViewItem>().Select(item => (ZipArchiveEntry)item.Tag);
-                SetSizeStatus(ResID.IDS_SB_SELECTED_FILES_BYTES, ResID.IDS_SB_SELECTED_FILES_KILOBYTES, selected);
+                SetSizeStatus(ResID.IDS_SB_SELECTED_FILES_BYTES, ResID.IDS_SB_SELECTED_FILES_KILOBYTES, Entries(listView.SelectedItems));
             }
             else if (archiveFile != string.Empty)
             {
-                SetSizeStatus(ResID.IDS_MSG_ZIP_SIZE_BYTES, ResID.IDS_MSG_ZIP_SIZE_KILOBYTES, listView.Items.Cast<ListViewItem>().Select(item => (ZipArchiveEntry)item.Tag));
+                SetSizeStatus(ResID.IDS_MSG_ZIP_SIZE_BYTES, ResID.IDS_MSG_ZIP_SIZE_KILOBYTES, Entries(listView.Items));
             }
+        }
+
+        /// <summary>
+        /// The archive entries that list items stand for.
+        /// </summary>
+        private static IEnumerable<ZipArchiveEntry> Entries(System.Collections.IEnumerable items)
+        {
+            return items.Cast<ListViewItem>().Select(item => (ZipArchiveEntry)item.Tag);
         }
 
         private void SetSizeStatus(int bytesID, int kilobytesID, IEnumerable<ZipArchiveEntry> entries)
@@ -454,9 +461,9 @@ namespace Zip2GoNS
         /// </summary>
         internal void ExtractFiles(FormData formData)
         {
-            IEnumerable<ZipArchiveEntry> entries = listView.Items.Cast<ListViewItem>().Select(item => (ZipArchiveEntry)item.Tag);
+            IEnumerable<ZipArchiveEntry> entries = Entries(listView.Items);
             if (formData.FilesOption == (int)ExtractOption.Selected)
-                entries = listView.SelectedItems.Cast<ListViewItem>().Select(item => (ZipArchiveEntry)item.Tag);
+                entries = Entries(listView.SelectedItems);
             else if (formData.FilesOption == (int)ExtractOption.FilterFiles)
                 entries = entries.Where(entry => MatchesMask(entry.Name, formData.FileSpec ?? string.Empty));
             ExtractEntries(entries.Select(entry => entry.FullName).ToList(), formData.ExtractToPath, formData.UseFolderNames, formData.OverwriteFiles, formData.SkipOlderFiles);
@@ -503,7 +510,7 @@ namespace Zip2GoNS
         /// </summary>
         internal void DeleteSelectedEntries()
         {
-            List<string> entryNames = listView.SelectedItems.Cast<ListViewItem>().Select(item => ((ZipArchiveEntry)item.Tag).FullName).ToList();
+            List<string> entryNames = Entries(listView.SelectedItems).Select(entry => entry.FullName).ToList();
             if (entryNames.Count == 0)
                 return;
             if (configForm.configSettings.ConfirmFileDeletes &&
@@ -731,8 +738,8 @@ namespace Zip2GoNS
                 folderBrowserDialog.SelectedPath = PathData.OutputFolder;
                 if (folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
                     return;
-                IEnumerable<ListViewItem> chosen = listView.SelectedItems.Count > 0 ? listView.SelectedItems.Cast<ListViewItem>() : listView.Items.Cast<ListViewItem>();
-                ExtractEntries(chosen.Select(item => ((ZipArchiveEntry)item.Tag).FullName).ToList(), folderBrowserDialog.SelectedPath, true, false, false);
+                IEnumerable<ZipArchiveEntry> chosen = listView.SelectedItems.Count > 0 ? Entries(listView.SelectedItems) : Entries(listView.Items);
+                ExtractEntries(chosen.Select(entry => entry.FullName).ToList(), folderBrowserDialog.SelectedPath, true, false, false);
                 return;
             }
             frmExtractDialog extractDialog = new frmExtractDialog(PathData.OutputFolder, Path.GetFileName(archiveFile), listView.SelectedItems.Count);
