@@ -125,7 +125,8 @@ namespace FolderBrowser
         /// </summary>
         public void FinalizeDestructor()
         {
-            foreach (ShellItem item in treeWnd.SubFolders)
+            // SubFolders stays null until a node has been expanded.
+            foreach (ShellItem item in treeWnd.SubFolders ?? new ArrayList())
             {
                 if (item.ShellFolder != null)
                 {

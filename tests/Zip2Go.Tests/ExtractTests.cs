@@ -117,6 +117,35 @@ namespace Zip2Go.Tests
         }
 
         [Fact]
+        public void ExtractThroughTheDialogWithAFolderTreeNeverExpandedLeavesTheWindowWorking()
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            string plainHome = Path.Combine(TestHost.Folder, "plainhome");
+            TestHost.WriteFile(Path.Combine(plainHome, "file.txt"), "no sub-folders here");
+            var thrown = new System.Collections.Generic.List<Exception>();
+            System.Threading.ThreadExceptionEventHandler onThrown = (sender, e) => thrown.Add(e.Exception);
+            Environment.SetEnvironmentVariable("HOME", plainHome);
+            Application.ThreadException += onThrown;
+            try
+            {
+                using (frmZip2Go window = OpenWindow("dialog.zip"))
+                {
+                    MenuItem extract = window.Menu.MenuItems.Cast<MenuItem>().Single(item => item.Text == "Command").MenuItems.Cast<MenuItem>().Single(item => item.Text == "Extract...");
+                    Assert.Equal(new[] { "Extract - dialog.zip" }, TestHost.AnswerDialogs(DialogResult.OK, extract.PerformClick));
+                    Application.DoEvents();
+                    Assert.Empty(thrown);
+                    Assert.Equal(new[] { "a.txt", "b.nc", "c.bin", "file.txt" }, Directory.GetFiles(plainHome, "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(name => name));
+                    Assert.Equal(new[] { "Still waiting" }, TestHost.AnswerDialogs(DialogResult.OK, () => MessageBox.Show("answer me", "Still waiting")));
+                }
+            }
+            finally
+            {
+                Application.ThreadException -= onThrown;
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
+        [Fact]
         public void DeleteTakesTheSelectedEntriesOutOfTheArchive()
         {
             using (frmZip2Go window = OpenWindow("delete.zip"))
