@@ -31,8 +31,6 @@ namespace Zip2Go.Tests
 
         private static string Status(frmZip2Go window) => window.Controls.OfType<StatusBar>().Single().Text;
 
-        private static MenuItem Item(Menu menu, string text) => menu.MenuItems.Cast<MenuItem>().Single(item => item.Text == text);
-
         [Fact]
         public void OpenListsEveryFileEntryAndCloseEmptiesTheList()
         {
@@ -49,7 +47,7 @@ namespace Zip2Go.Tests
                 Assert.Equal("8", row.SubItems[4].Text);
                 Assert.NotEmpty(row.SubItems[5].Text);
 
-                Item(Item(window.Menu, "File"), "Close").PerformClick();
+                TestHost.Item(TestHost.Item(window.Menu, "File"), "Close").PerformClick();
                 Assert.Empty(List(window).Items);
                 Assert.Equal("Zip2Go", window.Text);
             }
@@ -81,7 +79,7 @@ namespace Zip2Go.Tests
             }
             using (frmZip2Go window = TestHost.StartWindow())
             {
-                MenuItem recent = Item(Item(window.Menu, "File"), "&1 " + archive);
+                MenuItem recent = TestHost.Item(TestHost.Item(window.Menu, "File"), "&1 " + archive);
                 recent.PerformClick();
                 Assert.Equal(archive, window.ArchiveFile);
                 Assert.Equal(3, List(window).Items.Count);
@@ -99,8 +97,8 @@ namespace Zip2Go.Tests
             File.Delete(archive);
             using (frmZip2Go window = TestHost.StartWindow())
             {
-                MenuItem file = Item(window.Menu, "File");
-                Assert.Equal(new[] { "File not found" }, TestHost.AnswerDialogs(DialogResult.OK, Item(file, "&1 " + archive).PerformClick));
+                MenuItem file = TestHost.Item(window.Menu, "File");
+                Assert.Equal(new[] { "File not found" }, TestHost.AnswerDialogs(DialogResult.OK, TestHost.Item(file, "&1 " + archive).PerformClick));
                 Assert.DoesNotContain(file.MenuItems.Cast<MenuItem>(), item => item.Text.EndsWith(archive));
                 Assert.Equal(string.Empty, window.ArchiveFile);
             }
@@ -145,15 +143,15 @@ namespace Zip2Go.Tests
             {
                 window.Show();
                 window.OpenArchive(MakeArchive("select.zip"));
-                MenuItem select = Item(window.Menu, "Select");
+                MenuItem select = TestHost.Item(window.Menu, "Select");
                 window.SelectGroup("*.NC");
                 Assert.Equal(new[] { "b.nc" }, List(window).SelectedItems.Cast<ListViewItem>().Select(item => item.Text));
                 Assert.Equal("1 file(s) selected, 8 bytes", Status(window));
-                Item(select, "Invert Selection").PerformClick();
+                TestHost.Item(select, "Invert Selection").PerformClick();
                 Assert.Equal(new[] { "a.txt", "c.bin" }, List(window).SelectedItems.Cast<ListViewItem>().Select(item => item.Text).OrderBy(name => name));
-                Item(select, "Unselect All").PerformClick();
+                TestHost.Item(select, "Unselect All").PerformClick();
                 Assert.Empty(List(window).SelectedItems);
-                Item(select, "Select All").PerformClick();
+                TestHost.Item(select, "Select All").PerformClick();
                 Assert.Equal("3 file(s) selected, 20 bytes", Status(window));
             }
         }

@@ -130,7 +130,7 @@ namespace Zip2Go.Tests
             {
                 using (frmZip2Go window = OpenWindow("dialog.zip"))
                 {
-                    MenuItem extract = window.Menu.MenuItems.Cast<MenuItem>().Single(item => item.Text == "Command").MenuItems.Cast<MenuItem>().Single(item => item.Text == "Extract...");
+                    MenuItem extract = TestHost.Item(TestHost.Item(window.Menu, "Command"), "Extract...");
                     Assert.Equal(new[] { "Extract - dialog.zip" }, TestHost.AnswerDialogs(DialogResult.OK, extract.PerformClick));
                     Application.DoEvents();
                     Assert.Empty(thrown);

@@ -12,8 +12,6 @@ namespace Zip2Go.Tests
     {
         private static readonly string Log = Path.Combine(TestHost.Folder, "Zip2GoHost.log");
 
-        private static MenuItem Item(Menu menu, string text) => menu.MenuItems.Cast<MenuItem>().Single(item => item.Text == text);
-
         [Fact]
         public void FileOperRenamesMovesCopiesAndDeletesTheArchive()
         {
@@ -76,7 +74,7 @@ namespace Zip2Go.Tests
         {
             using (frmZip2Go window = TestHost.StartWindow())
             {
-                MenuItem mail = Item(Item(window.Menu, "File"), "Mail...");
+                MenuItem mail = TestHost.Item(TestHost.Item(window.Menu, "File"), "Mail...");
                 Assert.Equal(new[] { "Warning" }, TestHost.AnswerDialogs(DialogResult.OK, mail.PerformClick));
                 string archive = BrowseTests.MakeArchive("mail.zip");
                 window.OpenArchive(archive);
@@ -99,8 +97,8 @@ namespace Zip2Go.Tests
                 settings.SaveConfig(TestHost.OutputFolder, ".Z2G");
                 try
                 {
-                    Assert.Equal(new[] { "Configure" }, TestHost.AnswerDialogs(DialogResult.Cancel, Item(window.Menu, "Configure").PerformClick));
-                    Assert.Single(Item(window.Menu, "File").MenuItems.Cast<MenuItem>(), item => item.Text.StartsWith("&"));
+                    Assert.Equal(new[] { "Configure" }, TestHost.AnswerDialogs(DialogResult.Cancel, TestHost.Item(window.Menu, "Configure").PerformClick));
+                    Assert.Single(TestHost.Item(window.Menu, "File").MenuItems.Cast<MenuItem>(), item => item.Text.StartsWith("&"));
                     window.ViewEntry(window.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Single(item => item.Text == "c.bin"));
                     Assert.Contains(Application.OpenForms.OfType<ViewDialog>(), form => form.Visible && form.Text == "View - c.bin");
 
@@ -126,14 +124,14 @@ namespace Zip2Go.Tests
         {
             using (frmZip2Go window = TestHost.StartWindow())
             {
-                MenuItem help = Item(window.Menu, "Help");
-                Item(help, "Help").PerformClick();
+                MenuItem help = TestHost.Item(window.Menu, "Help");
+                TestHost.Item(help, "Help").PerformClick();
                 Assert.Equal("help\t" + Path.Combine(MastercamSettings.HelpFilePath, "MastercamHelp.chm") + "\t10600", File.ReadAllLines(Log).Last());
                 using (About about = new About(string.Empty))
                 {
                     Assert.Equal(new[] { "Zip2Go", "Copyright © QuameFen" }, about.Controls.OfType<Label>().Select(label => label.Text).Where(text => text == "Zip2Go" || text.StartsWith("Copyright")).OrderBy(text => text.Length));
                 }
-                Assert.Equal(new[] { "About" }, TestHost.AnswerDialogs(DialogResult.OK, Item(help, "About...").PerformClick));
+                Assert.Equal(new[] { "About" }, TestHost.AnswerDialogs(DialogResult.OK, TestHost.Item(help, "About...").PerformClick));
             }
         }
     }

@@ -97,6 +97,11 @@ namespace Zip2Go.Tests
             return window;
         }
 
+        /// <summary>
+        /// The menu's item with the given text.
+        /// </summary>
+        public static MenuItem Item(Menu menu, string text) => menu.MenuItems.Cast<MenuItem>().Single(item => item.Text == text);
+
         public static string[] EntryNames(string archive)
         {
             using (System.IO.Compression.ZipArchive zip = System.IO.Compression.ZipFile.OpenRead(archive))
