@@ -186,8 +186,6 @@ namespace GalmeVik
             {
                 // Gather associated file list
                 var missingFiles = ProcessAssociatedFileEntries(pst);
-                // ProcessAssociatedFileEntries always returns an empty list, so this warning block
-                // and IsMissingFiles are never reached through this path.
                 if (missingFiles.Any())
                 {
                     IsMissingFiles = true;
@@ -218,8 +216,6 @@ namespace GalmeVik
 
             // Save all files and entries into a temp Content XML file
             var tempPath = Path.GetTempPath();
-            // The temp folder made here is recorded for cleanup but nothing is written to it.
-            var tempFolder = GetTempFolder();
             // NOTE: Should not use ...\Content.xml as the Content XML file will be overwritten during the package creation.
             var xmlFilename = Path.Combine(tempPath, "welrivik-content.XML");
             try
@@ -257,17 +253,21 @@ namespace GalmeVik
                 }
 
                 var filename = entry.Replace(@"""", string.Empty);
-                // The raw entry is tested rather than the quote-stripped name, so a folder written
-                // as "dir\" in quotes ends in a quote and is handled as a file.
-                if (entry.EndsWith(@"\"))
+                if (filename.EndsWith(@"\"))
                 {
                     // dir entry
-                    ProcessAssociatedPath(filename);
+                    if (!ProcessAssociatedPath(filename))
+                    {
+                        missingEntries.Add(filename);
+                    }
                 }
                 else
                 {
                     // individual file
-                    ProcessAssociatedFile(filename);
+                    if (!ProcessAssociatedFile(filename))
+                    {
+                        missingEntries.Add(filename);
+                    }
                 }
             }
 
@@ -454,7 +454,7 @@ namespace GalmeVik
                 // Probe Data folder
                 if (isRooted)
                 {
-                    subFolderName = GetFilePath(filename, MastercamPaths.SharedFolder, MastercamPaths.ToolsFolder);
+                    subFolderName = GetFilePath(filename, MastercamPaths.SharedFolder, MastercamPaths.ProbeDataFolder);
                     foundFilePath = filename;
                 }
                 else
@@ -511,10 +511,10 @@ namespace GalmeVik
             }
 
             // An entry is added even when the file is absent; FileExists records the result, so
-            // the manifest also lists files that were not found.
+            // the manifest also lists files that were not found, and the caller counts them missing.
             var fileExists = File.Exists(subFolderName);
             FileEntries.Add(new ContentFileEntry(fileExtension, subFolderName, foundFilePath, fileExists));
-            return true;
+            return fileExists;
         }
 
         /// <summary>
@@ -662,9 +662,12 @@ namespace GalmeVik
                 {
                     foreach (var entry in archive.Entries)
                     {
-                        // entry.FullName comes from the archive and is combined without a check
-                        // that the result stays inside contentsFolder.
-                        var destination = Path.Combine(contentsFolder, subFolder, entry.FullName);
+                        // An entry whose name leads out of contentsFolder is skipped.
+                        var destination = Path.GetFullPath(Path.Combine(contentsFolder, subFolder, entry.FullName));
+                        if (!destination.StartsWith(Path.GetFullPath(contentsFolder) + Path.DirectorySeparatorChar))
+                        {
+                            continue;
+                        }
                         if (string.IsNullOrEmpty(entry.Name)) // is folder
                         {
                             // Folder entry
@@ -676,7 +679,8 @@ namespace GalmeVik
                         }
                         else // is file
                         {
-                            // File entry
+                            // File entry; its folder may have no entry of its own
+                            Directory.CreateDirectory(Path.GetDirectoryName(destination));
                             entry.ExtractToFile(destination, true);
 
                             var fileType = Path.GetExtension(entry.FullName).ToLower();

@@ -89,7 +89,7 @@ namespace GalmeVik
 
                     if (!string.IsNullOrWhiteSpace(readtext))
                     {
-                        const string pattern = @"^\[POST_VERSION\].* V([0-4]+)\..*$";
+                        const string pattern = @"^\[POST_VERSION\].* V([0-9]+)\..*$";
                         const RegexOptions options = RegexOptions.Compiled | RegexOptions.Singleline;
                         var r = new Regex(pattern, options);
                         var m = r.Match(readtext);

@@ -111,6 +111,19 @@ namespace Zip2Go.Tests
         }
 
         [Fact]
+        public void ContentCreatorTakesAQuotedFolderReportsAMissingFileAndReadsATwoDigitVersion()
+        {
+            string probe = TestHost.WriteFile(Path.Combine(TestHost.Shared, "PROBEDATA", "probe.renmf"), "probe");
+            string pst = TestHost.WriteFile(Path.Combine(TestHost.Shared, "Posts", "quoted.pst"),
+                "[POST_VERSION] #DO NOT MOVE# V25.00 P0 E1\n# Associated File List$\n#   \"PROBEDATA\\\"\n#   missing.tooldb\n# Associated File List$\n");
+            GalmeVik.ContentCreator creator = new GalmeVik.ContentCreator();
+            string manifest = creator.Create(pst);
+            Assert.Contains("<EntryFile>" + probe + "</EntryFile>", File.ReadAllText(manifest));
+            Assert.True(creator.IsMissingFiles);
+            Assert.Equal(25, GalmeVik.PostInterrogator.Instance.GetProductVersion(pst));
+        }
+
+        [Fact]
         public void EditZipContentFileSilentWithNoPartReturnsAnError()
         {
             TestHost.ClosePart();
