@@ -32,7 +32,7 @@ namespace Zip2GoNS
 			InitializeComponent();
             this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
             _k = k;
-			this.Name = Resources.Load(ResID.IDS_TITLE_ABOUT) + " " + Resources.Load(ResID.IDS_NETHOOKNAME);
+			this.Text = Resources.Load(ResID.IDS_TITLE_ABOUT) + " " + Resources.Load(ResID.IDS_NETHOOKNAME);
 			labelZip2Go.Text = Resources.Load(ResID.IDS_NETHOOKDESC);
 			labelCopyright.Text = MastercamSettings.MastercamCopyright;
             labelVersion.Text = MastercamSettings.MastercamVersion;
@@ -155,8 +155,9 @@ namespace Zip2GoNS
         private void About_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             // sks values: -1 idle, 1 after left, 2 after left then right, 3 after left, right,
-            // left. A left press in any other state resets it to -1; a right press outside state 1
-            // leaves sks as it is.
+            // left. Further left presses, such as those of the double-click, keep state 3; a left
+            // press in any other state resets it to -1; a right press outside state 1 leaves sks as
+            // it is.
             switch (e.Button)
             {
                 case MouseButtons.Left:
@@ -164,7 +165,7 @@ namespace Zip2GoNS
                     {
                         sks = 1;
                     }
-                    else if ((lastEvent=="R") && (sks == 2))
+                    else if (sks == 3 || ((lastEvent=="R") && (sks == 2)))
                     {
                         sks = 3;
                     }

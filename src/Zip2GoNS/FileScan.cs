@@ -48,8 +48,7 @@ namespace Zip2GoNS
 
     public FileScan(string reportFileName)
     {
-      // If the file cannot be created, the writer stays null and a later scan that finds a folder
-      // throws on the first write.
+      // If the file cannot be created, the writer stays null and ScanFiles returns false.
       OpenFile(reportFileName);
     }
     
@@ -59,29 +58,35 @@ namespace Zip2GoNS
       if (rootX == string.Empty || !Directory.Exists(rootX))
         rootX = "C:\\MCAMX\\";
 
-      if (!Directory.Exists(rootX))
-        return (false);
-
-      // X1
-      DoFileScan(rootX);
-
-      // X2
-      foreach (string folder in folders)
+      // The writer is closed on every way out.
+      try
       {
-        sw.WriteLine();
-        DoFileScan(rootX + folder + "\\");
-      }
+        if (sw == null || !Directory.Exists(rootX))
+          return (false);
 
-      // X2 Common
-      foreach (string folder in foldersCommon)
+        // X1
+        DoFileScan(rootX);
+
+        // X2
+        foreach (string folder in folders)
+        {
+          sw.WriteLine();
+          DoFileScan(rootX + folder + "\\");
+        }
+
+        // X2 Common
+        foreach (string folder in foldersCommon)
+        {
+          sw.WriteLine();
+          DoFileScan(rootX + "COMMON\\" + folder + "\\");
+        }
+
+        return (true);
+      }
+      finally
       {
-        sw.WriteLine();
-        DoFileScan(rootX + "COMMON\\" + folder + "\\");
+        CloseFile();
       }
-
-      // The writer is closed only on this path; a false return above leaves the file open.
-      CloseFile();
-      return (true);
     }
 
     public bool DoFileScan(string folder)

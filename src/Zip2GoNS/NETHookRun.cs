@@ -17,6 +17,7 @@ namespace Zip2GoNS {
 				gui.OpenDroppedFile = (param == gui.ID_MC_FILE_MRU_FILE1);
 				if (gui.InitializeStartup()) {
 					gui.ShowDialog();
+					gui.Dispose();
 					CHook.FreeResDLL();
 				}
 			}

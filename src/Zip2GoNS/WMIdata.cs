@@ -272,11 +272,11 @@ namespace Zip2GoNS {
 					//Be resilient. Either path may be null or garbage.
 					string mainPath = Mastercam.IO.SettingsManager.MainDirectory;
 					// The drive is the first character of the path root plus a colon, e.g. C: from
-					// C:\welrivik\.
-					string mainDrive = (string.IsNullOrWhiteSpace(mainPath)) ? string.Empty : System.IO.Path.GetPathRoot(mainPath).Substring(0, 1) + ":";
+					// C:\welrivik\. A relative path has no drive.
+					string mainDrive = (string.IsNullOrWhiteSpace(mainPath) || !System.IO.Path.IsPathRooted(mainPath)) ? string.Empty : System.IO.Path.GetPathRoot(mainPath).Substring(0, 1) + ":";
 
 					string tempPath = Mastercam.IO.SettingsManager.TempDirectory;
-					string tempDrive = (!string.IsNullOrWhiteSpace(tempPath)) ? System.IO.Path.GetPathRoot(tempPath).Substring(0, 1) + ":" : string.Empty;
+					string tempDrive = (!string.IsNullOrWhiteSpace(tempPath) && System.IO.Path.IsPathRooted(tempPath)) ? System.IO.Path.GetPathRoot(tempPath).Substring(0, 1) + ":" : string.Empty;
 
 					List<string> fsMain = new List<string>();
 					List<string> fsTemp = new List<string>();
@@ -371,6 +371,7 @@ namespace Zip2GoNS {
 						" Where DeviceID = \"" + drive + "\"";
 
 					// Replaces the searcher built by GetTopic; currentTopic is not changed.
+					this.objectSearcher?.Dispose();
 					this.objectSearcher = new ManagementObjectSearcher(query);
 				}
 				catch {
@@ -409,6 +410,7 @@ namespace Zip2GoNS {
 			// blank. currentTopic is set even when building the searcher fails.
 			if (!string.IsNullOrWhiteSpace(this.currentTopic) || topicQuery != this.currentTopic) {
 				try {
+					this.objectSearcher?.Dispose();
 					this.objectSearcher = new ManagementObjectSearcher("SELECT * FROM " + topicQuery);
 				}
 				catch {

@@ -201,7 +201,8 @@ namespace Zip2GoNS {
         // Creates a new directory.
         private bool CreateNewFolder(string newFolder) {
             bool result = false;
-            CheckPathData(newFolder);
+            if (!CheckPathData(newFolder))
+                return result;
             try {
                 // This also succeeds when the folder already exists.
                 Directory.CreateDirectory(newFolder);
@@ -213,20 +214,22 @@ namespace Zip2GoNS {
         }
 
         private void NewFolderButtonClick(object sender, EventArgs e) {
-            ExtractDialog.frmNewFolder newFolderForm = new ExtractDialog.frmNewFolder(selectedFolder);
-            if (newFolderForm.ShowDialog() == DialogResult.OK) {
-                if (newFolderForm.NewFolderName == String.Empty) {
-                    return;
+            using (ExtractDialog.frmNewFolder newFolderForm = new ExtractDialog.frmNewFolder(selectedFolder)) {
+                if (newFolderForm.ShowDialog() == DialogResult.OK) {
+                    if (newFolderForm.NewFolderName == String.Empty) {
+                        return;
+                    }
+                    // If the entered name is rooted, Path.Combine returns it unchanged and
+                    // selectedFolder is ignored.
+                    string folder = System.IO.Path.Combine(selectedFolder, newFolderForm.NewFolderName);
+                    if (CreateNewFolder(folder)) {
+                        SelectionChanged(folder);
+                        formData.ExtractToPath = folder;
+                        buttonOK.Enabled = !String.IsNullOrWhiteSpace(formData.ExtractToPath);
+                        // Never reset afterwards, even if another folder is picked later.
+                        formData.IsNewFolder = true;
+                    }
                 }
-                // If the entered name is rooted, Path.Combine returns it unchanged and
-                // selectedFolder is ignored.
-                string folder = System.IO.Path.Combine(selectedFolder, newFolderForm.NewFolderName);
-                if (CreateNewFolder(folder))
-                    SelectionChanged(folder);
-                formData.ExtractToPath = folder;
-                buttonOK.Enabled = !String.IsNullOrWhiteSpace(formData.ExtractToPath);
-                // Never reset afterwards, even if another folder is picked later.
-                formData.IsNewFolder = true;
             }
         }
 
@@ -419,12 +422,14 @@ namespace Zip2GoNS {
                     int rgkey = 1;
                     pKey.SetValue("Path" + rgkey.ToString(), path);
                     rgkey = 2;
-                    while (i_cnt < idx) {
-                        // A blanked duplicate is not written and does not advance ptr.
-                        if (comboBoxFolder.Items[ptr].ToString() != String.Empty)
-                            pKey.SetValue("Path" + rgkey.ToString(), comboBoxFolder.Items[ptr++]);
-                        i_cnt++;
-                        rgkey++;
+                    while (i_cnt < idx && ptr < comboBoxFolder.Items.Count) {
+                        // A blanked duplicate is not written and takes no slot.
+                        if (comboBoxFolder.Items[ptr].ToString() != String.Empty) {
+                            pKey.SetValue("Path" + rgkey.ToString(), comboBoxFolder.Items[ptr]);
+                            i_cnt++;
+                            rgkey++;
+                        }
+                        ptr++;
                     }
                     // Remove the unused slots.
                     for(; rgkey <= maxEntries; rgkey++) {

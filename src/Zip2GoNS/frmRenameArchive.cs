@@ -94,8 +94,9 @@ namespace Zip2GoNS
             }
 
             bool ok2Rename = true;
-            //If there is a current file with the new filename, ask to overwrite....
-            if (File.Exists(newPath))
+            //If there is another file with the new filename, ask to overwrite....
+            //The archive's own name, in any case, is no other file.
+            if (File.Exists(newPath) && string.Compare(Path.GetFullPath(newPath), Path.GetFullPath(this.oldFilename), StringComparison.OrdinalIgnoreCase) != 0)
             {
                 string msg1 = Resources.Load(Zip2Go.Common.Resources.ResID.IDS_MSG_FILE_EXISTS);
                 string msg2 = Resources.Load(Zip2Go.Common.Resources.ResID.IDS_MSG_OVERWRITE_FILE);

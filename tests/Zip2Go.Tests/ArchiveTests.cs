@@ -80,6 +80,18 @@ namespace Zip2Go.Tests
         }
 
         [Fact]
+        public void AReportWhoseFileCannotBeCreatedIsShownAsAnErrorAndNotWritten()
+        {
+            string report = Path.Combine(TestHost.Folder, "no such folder", "report.txt");
+            using (TestHost.StartWindow())
+            {
+                FileScan fileScan = null;
+                Assert.Equal(new[] { "Error" }, TestHost.AnswerDialogs(DialogResult.OK, () => fileScan = new FileScan(report)));
+                Assert.False(fileScan.ScanFiles(TestHost.Folder));
+            }
+        }
+
+        [Fact]
         public void EditZipContentFileSilentPackagesTheAssociatedFilesAndTheManifest()
         {
             TestHost.OpenPart("generic");

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 using Zip2Go.Common;
 using Zip2GoNS;
@@ -141,6 +142,42 @@ namespace Zip2Go.Tests
             finally
             {
                 Application.ThreadException -= onThrown;
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
+        [Fact]
+        public void OkPutsTheChosenFolderFirstInTheRecentFoldersAndKeepsTheOthersOnce()
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            string chosen = Path.Combine(TestHost.Folder, "chosen");
+            Directory.CreateDirectory(chosen);
+            Environment.SetEnvironmentVariable("HOME", chosen);
+            try
+            {
+                using (TestHost.StartWindow())
+                {
+                    string recent = PathData.RegKey + "\\Zip2Go\\Recent Folder List";
+                    using (RegistryKey key = Registry.CurrentUser.CreateSubKey(recent))
+                    {
+                        key.SetValue("Path1", "/first");
+                        key.SetValue("Path3", chosen);
+                        key.SetValue("Path4", "/fourth");
+                    }
+                    using (frmExtractDialog dialog = new frmExtractDialog(Target, "x.zip", 0))
+                    {
+                        dialog.Show();
+                        ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+                    }
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(recent))
+                    {
+                        Assert.Equal(new[] { chosen, "/first", "/fourth", null }, new[] { "Path1", "Path2", "Path3", "Path4" }.Select(name => key.GetValue(name)));
+                    }
+                    Registry.CurrentUser.DeleteSubKeyTree(recent);
+                }
+            }
+            finally
+            {
                 Environment.SetEnvironmentVariable("HOME", home);
             }
         }

@@ -66,6 +66,8 @@ namespace Zip2Go.Tests
                 Assert.Equal("other", File.ReadAllText(existing));
                 Assert.Equal(existing, Rename("taken.ZIP", DialogResult.Yes));
                 Assert.Equal("zip", File.ReadAllText(existing));
+                Assert.Equal(existing, Rename("taken.ZIP", DialogResult.Yes));
+                Assert.Equal("zip", File.ReadAllText(existing));
             }
         }
 
@@ -131,7 +133,7 @@ namespace Zip2Go.Tests
                 {
                     Assert.Equal(new[] { "Zip2Go", "Copyright © QuameFen" }, about.Controls.OfType<Label>().Select(label => label.Text).Where(text => text == "Zip2Go" || text.StartsWith("Copyright")).OrderBy(text => text.Length));
                 }
-                Assert.Equal(new[] { "About" }, TestHost.AnswerDialogs(DialogResult.OK, TestHost.Item(help, "About...").PerformClick));
+                Assert.Equal(new[] { "About Zip2Go" }, TestHost.AnswerDialogs(DialogResult.OK, TestHost.Item(help, "About...").PerformClick));
             }
         }
     }
