@@ -7,7 +7,7 @@ namespace Zip2GoNS
 {
     /// <summary>
     /// Keeps appSettings key/value pairs from a .config file in memory. Values read from the file
-    /// are strings; Save writes each value's ToString().
+    /// are strings; Save writes each value's ToString(), and a null value as an empty one.
     /// </summary>
     public class AppSettingsManager
     {
@@ -147,7 +147,7 @@ namespace Zip2GoNS
                             settingNode.Attributes.Append(xmlAttrKey);
                             // Create value attribute
                             XmlAttribute xmlAttrValue = xmldoc.CreateAttribute(@"value");
-                            xmlAttrValue.Value = item.Value.ToString();
+                            xmlAttrValue.Value = item.Value?.ToString();
                             settingNode.Attributes.Append(xmlAttrValue);
                         }
                     }
@@ -155,7 +155,7 @@ namespace Zip2GoNS
                     {
                         if (settingNode.Attributes != null)
                         {
-                            settingNode.Attributes[@"value"].Value = item.Value.ToString();
+                            settingNode.Attributes[@"value"].Value = item.Value?.ToString();
                         }
                     }
                 }

@@ -68,8 +68,8 @@ namespace Zip2GoNS
         public static extern int COM_ErrorMsg(int hResult, [Out, MarshalAs(UnmanagedType.LPTStr)] StringBuilder dir);
 
         [DllImport(CHookDLL, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto)]
-        public static extern bool GetMastercamVersion([Out, MarshalAs(UnmanagedType.U1)] char prodmajor,
-                                                      [Out, MarshalAs(UnmanagedType.U1)] char prodminor);
+        public static extern bool GetMastercamVersion([Out, MarshalAs(UnmanagedType.U1)] out char prodmajor,
+                                                      [Out, MarshalAs(UnmanagedType.U1)] out char prodminor);
 
         [DllImport(CHookDLL, CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto)]
         public static extern bool IsFileDirty();
@@ -162,15 +162,17 @@ namespace Zip2GoNS
             else
             {
                 // Find resource DLL location from registry location
-                RegistryKey reg = Registry.CurrentUser.OpenSubKey(PathData.RegKey);
-                if (reg != null)
+                using (RegistryKey reg = Registry.CurrentUser.OpenSubKey(PathData.RegKey))
                 {
-                    ResDLLpath = reg.GetValue("Directory").ToString();
-                    if (Directory.Exists(ResDLLpath))
+                    if (reg != null)
                     {
-                        ResDLLpath = Path.Combine(ResDLLpath, "Resources");
-                        ResDLLpath = Path.Combine(ResDLLpath, ResDLL);
-                        resFound = File.Exists(ResDLLpath);
+                        ResDLLpath = reg.GetValue("Directory", string.Empty).ToString();
+                        if (Directory.Exists(ResDLLpath))
+                        {
+                            ResDLLpath = Path.Combine(ResDLLpath, "Resources");
+                            ResDLLpath = Path.Combine(ResDLLpath, ResDLL);
+                            resFound = File.Exists(ResDLLpath);
+                        }
                     }
                 }
             }

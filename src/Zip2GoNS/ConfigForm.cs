@@ -523,8 +523,9 @@ namespace Zip2GoNS
 
             // Most Recent Files
             string strRecentFiles = (string)appSettings.GetValue("RecentFiles", "4");
-            // A count that is not a number or lies outside 0..MaxRecentFiles falls back to 4.
-            if (!ConvertToInt(strRecentFiles, out val) || !CheckValue(val, 0, configSettings.MaxRecentFiles, false))
+            // A count that is not a number or lies outside 1..MaxRecentFiles, the range the control
+            // takes, falls back to 4.
+            if (!ConvertToInt(strRecentFiles, out val) || !CheckValue(val, 1, configSettings.MaxRecentFiles, false))
                 val = 4;
             // Setting Value raises ValueChanged only when the value differs, and that handler also
             // stores the count. The next line covers the case where the value is unchanged.
@@ -645,6 +646,7 @@ namespace Zip2GoNS
             appSettings["RecentFiles"] = (int)configSettings.RecentFilesCount;
             appSettings["MRUStyle"] = (int)configSettings.mruStyle;
             appSettings["MRUFileNameLength"] = (int)configSettings.mruFileNameTruncation;
+            appSettings["ConfirmFileDeletes"] = (configSettings.ConfirmFileDeletes ? "1" : "0");
             appSettings["OldStyleExtract"] = (configSettings.OldStyleExtract ? "1" : "0");
             appSettings["DoNotPromptSaveOnDirty"] = (configSettings.DoNotPromptToSaveOnDirtyFile ? "1" : "0");
             string viewableList = configSettings.GetViewableList();

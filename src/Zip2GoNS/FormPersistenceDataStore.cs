@@ -33,9 +33,12 @@ namespace Zip2GoNS
             bool result = false;
             try
             {
-                if (Registry.CurrentUser.OpenSubKey(SubKey) != null)
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(SubKey))
                 {
-                    result = true;
+                    if (regKey != null)
+                    {
+                        result = true;
+                    }
                 }
             }
             catch (Exception)
@@ -70,12 +73,14 @@ namespace Zip2GoNS
             int val = 0;
             try
             {
-                RegistryKey regKey = Registry.CurrentUser.OpenSubKey(SubKey);
-                if (regKey != null)
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(SubKey))
                 {
-                    // The value is parsed from its string form. A non-numeric value leaves val at
-                    // 0.
-                    int.TryParse(regKey.GetValue(fieldName, 0).ToString(), out val);
+                    if (regKey != null)
+                    {
+                        // The value is parsed from its string form. A non-numeric value leaves val
+                        // at 0.
+                        int.TryParse(regKey.GetValue(fieldName, 0).ToString(), out val);
+                    }
                 }
             }
             catch (Exception)
@@ -90,10 +95,12 @@ namespace Zip2GoNS
             try
             {
                 // CreateSubKey opens the key for writing and creates it when missing.
-                RegistryKey regKey = Registry.CurrentUser.CreateSubKey(SubKey);
-                if (regKey != null)
+                using (RegistryKey regKey = Registry.CurrentUser.CreateSubKey(SubKey))
                 {
-                    regKey.SetValue(fieldName, value, RegistryValueKind.DWord);
+                    if (regKey != null)
+                    {
+                        regKey.SetValue(fieldName, value, RegistryValueKind.DWord);
+                    }
                 }
             }
             catch (Exception) { }
@@ -104,11 +111,13 @@ namespace Zip2GoNS
             string text = string.Empty;
             try
             {
-                RegistryKey regKey = Registry.CurrentUser.OpenSubKey(SubKey);
-                if (regKey != null)
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(SubKey))
                 {
-                    // A missing value reads as an empty string.
-                    text = regKey.GetValue(fieldName, string.Empty).ToString();
+                    if (regKey != null)
+                    {
+                        // A missing value reads as an empty string.
+                        text = regKey.GetValue(fieldName, string.Empty).ToString();
+                    }
                 }
             }
             catch (Exception) { }
@@ -120,10 +129,12 @@ namespace Zip2GoNS
         {
             try
             {
-                RegistryKey regKey = Registry.CurrentUser.CreateSubKey(SubKey);
-                if (regKey != null)
+                using (RegistryKey regKey = Registry.CurrentUser.CreateSubKey(SubKey))
                 {
-                    regKey.SetValue(fieldName, text, RegistryValueKind.String);
+                    if (regKey != null)
+                    {
+                        regKey.SetValue(fieldName, text, RegistryValueKind.String);
+                    }
                 }
             }
             catch (Exception) { }

@@ -200,8 +200,8 @@ namespace Zip2GoNS
 
         /// <summary>
         /// Replaces the default registry key with the static BaseRegKey from NETAppStaticAPI.dll,
-        /// one folder above the entry assembly. Any exception is swallowed and the default key is
-        /// kept.
+        /// one folder above the entry assembly. Any exception, or no BaseRegKey, keeps the default
+        /// key.
         /// </summary>
         private static void AcquireStaticMastercamRegistry()
         {
@@ -218,7 +218,7 @@ namespace Zip2GoNS
                         MastercamRegistryKey = Assembly.LoadFrom(staticApiPath)
                             .GetType("Mastercam.NETAppStaticAPI")
                             .GetProperty("BaseRegKey")
-                            ?.GetValue(null, null) as string;
+                            ?.GetValue(null, null) as string ?? MastercamRegistryKey;
                     }
                 }
             }
@@ -232,13 +232,14 @@ namespace Zip2GoNS
         /// </summary>
         private static T GetRegistryValue<T>(RegistryHive hive, string subKey, string valueName, T defaultValue)
         {
-            var parentKey = RegistryKey.OpenBaseKey(hive, RegistryView.Default);
-            var key = parentKey.OpenSubKey(subKey);
+            using (var parentKey = RegistryKey.OpenBaseKey(hive, RegistryView.Default))
+            using (var key = parentKey.OpenSubKey(subKey))
+            {
+                if (key is null)
+                    throw new InvalidOperationException($"{subKey} is missing.");
 
-            if (key is null)
-                throw new InvalidOperationException($"{subKey} is missing.");
-
-            return (T)key.GetValue(valueName, defaultValue);
+                return (T)key.GetValue(valueName, defaultValue);
+            }
         }
 
         private static CultureInfo culture;

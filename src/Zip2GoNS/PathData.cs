@@ -167,11 +167,13 @@ namespace Zip2GoNS
             if (!Directory.Exists(sb.ToString()))
             {
                 // When the native call gives a nonexistent folder, the Directory value under
-                // RegKey in CurrentUser is used.
-                RegistryKey regKey = Registry.CurrentUser.OpenSubKey(RegKey);
-                if (regKey != null)
+                // RegKey in CurrentUser is used; without it the folder is empty.
+                using (RegistryKey regKey = Registry.CurrentUser.OpenSubKey(RegKey))
                 {
-                    return regKey.GetValue("Directory").ToString();
+                    if (regKey != null)
+                    {
+                        return regKey.GetValue("Directory", string.Empty).ToString();
+                    }
                 }
             }
 

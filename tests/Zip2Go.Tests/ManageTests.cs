@@ -122,6 +122,28 @@ namespace Zip2Go.Tests
         }
 
         [Fact]
+        public void ARecentFilesCountOfNoneFallsBackAndANullSettingIsSavedEmpty()
+        {
+            ConfigForm settings = new ConfigForm(false);
+            settings.ReadConfig();
+            settings.appSettings.SetValue("RecentFiles", 0);
+            settings.appSettings.SetValue("UserName", null);
+            settings.appSettings.Save();
+            try
+            {
+                ConfigForm readBack = new ConfigForm(false);
+                readBack.ReadConfig();
+                Assert.Equal(4, readBack.configSettings.RecentFilesCount);
+                Assert.Equal(string.Empty, readBack.appSettings["UserName"]);
+            }
+            finally
+            {
+                settings.appSettings.SetValue("RecentFiles", 4);
+                settings.appSettings.Save();
+            }
+        }
+
+        [Fact]
         public void HelpReachesTheHostAndAboutShowsTheVersion()
         {
             using (frmZip2Go window = TestHost.StartWindow())
