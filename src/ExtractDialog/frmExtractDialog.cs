@@ -197,7 +197,8 @@ namespace ExtractDialog
 		private bool CreateNewFolder(string NewFolder)
 		{
 			bool success = false;
-			CheckPathData(NewFolder);
+			if(!CheckPathData(NewFolder))
+				return(success);
 			try
 			{
 				DirectoryInfo dir = Directory.CreateDirectory(NewFolder);
@@ -228,10 +229,9 @@ namespace ExtractDialog
 				if(CreateNewFolder(NewFolder))
 				{
 					SelectionChanged(NewFolder);
+					formData.ExtractToPath = NewFolder;
+					formData.IsNewFolder = true;
 				}
-
-				formData.ExtractToPath = NewFolder;
-				formData.IsNewFolder = true;
 			}
 		}
 

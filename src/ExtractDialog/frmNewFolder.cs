@@ -90,7 +90,9 @@ namespace ExtractDialog
 
             if (bRetVal)
             {
+                // Only a valid name closes the dialog; after a rejected one it stays open.
                 newFolderName = folder;
+                DialogResult = DialogResult.OK;
             }
             else
             {
@@ -169,7 +171,7 @@ namespace ExtractDialog
             // buttonOK
             // 
             resources.ApplyResources(buttonOK, "buttonOK");
-            buttonOK.DialogResult = DialogResult.OK;
+            buttonOK.DialogResult = DialogResult.None;
             buttonOK.ImageList = imageList;
             buttonOK.Name = "buttonOK";
             buttonOK.UseVisualStyleBackColor = true;

@@ -114,9 +114,10 @@ namespace FolderBrowser
 
         private void treeWnd_HandleDestroyed(object sender, EventArgs e)
         {
-            // Shell resources are released when the tree's window handle is destroyed, not in
-            // Dispose.
-            FinalizeDestructor();
+            // Shell resources are released when the tree's window handle is destroyed for good, not
+            // in Dispose, and not when the handle is only recreated.
+            if (!treeWnd.RecreatingHandle)
+                FinalizeDestructor();
         }
 
         /// <summary>

@@ -16,8 +16,11 @@ namespace FolderBrowser
             Cursor TempCursor = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
             ShellItem ParentNode = (ShellItem) e.Node.Tag;
-            SubFolders = ParentNode.GetSubFolders(ParentNode);
-            foreach (ShellItem SubFolder in SubFolders)
+            System.Collections.ArrayList NewSubFolders = ParentNode.GetSubFolders(ParentNode);
+            // The items of every expansion are kept, so that the tree releases all of them.
+            SubFolders = SubFolders ?? new System.Collections.ArrayList();
+            SubFolders.AddRange(NewSubFolders);
+            foreach (ShellItem SubFolder in NewSubFolders)
             {
                 TreeNode SubNode = new TreeNode();
                 SubNode.Text = SubFolder.DisplayName;

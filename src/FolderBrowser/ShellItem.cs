@@ -184,9 +184,9 @@ namespace FolderBrowser
                         // Archives can report the folder attribute, so .zip, .z2g and
                         // .welrivik-content folders are dropped by extension; the comparison ignores
                         // case.
-                        if ((System.String.Compare(pathExtension, ".ZIP", StringComparison.CurrentCultureIgnoreCase) == 0) ||
-                            (System.String.Compare(pathExtension, ".Z2G", StringComparison.CurrentCultureIgnoreCase) == 0) ||
-                            (System.String.Compare(pathExtension, ".WELRIVIK-CONTENT", StringComparison.CurrentCultureIgnoreCase) == 0))
+                        if ((System.String.Compare(pathExtension, ".ZIP", StringComparison.OrdinalIgnoreCase) == 0) ||
+                            (System.String.Compare(pathExtension, ".Z2G", StringComparison.OrdinalIgnoreCase) == 0) ||
+                            (System.String.Compare(pathExtension, ".WELRIVIK-CONTENT", StringComparison.OrdinalIgnoreCase) == 0))
                         {
                             return;
                         }
@@ -212,7 +212,8 @@ namespace FolderBrowser
         }
         ~ShellItem() //destructor which releases memory used by the shell folder COM interface and Icons
         {
-            if (this.m_shShellFolder != null)
+            // The shared root shell stays for the items that still use it.
+            if (this.m_shShellFolder != null && this.m_shShellFolder != m_shRootShell)
             {
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(this.m_shShellFolder);
                 this.m_shShellFolder = null;
@@ -221,6 +222,13 @@ namespace FolderBrowser
             {
                 System.Runtime.InteropServices.Marshal.FreeCoTaskMem(m_pIDL);
                 this.m_pIDL = System.IntPtr.Zero;
+            }
+            if (this.ExcludedItems != null)
+            {
+                foreach (IntPtr pidl in this.ExcludedItems)
+                {
+                    System.Runtime.InteropServices.Marshal.FreeCoTaskMem(pidl);
+                }
             }
             GC.SuppressFinalize(this);
         }

@@ -49,35 +49,42 @@ namespace WelroZo
 
         private bool FileOpenDialog()
         {
-            var ofd = new OpenFileDialog
+            using (var ofd = new OpenFileDialog
             {
                 InitialDirectory = this.InitialDirectory,
                 Title = this.Title,
-                Filter = this.SetFilter()
-            };
-
-            // FileName is cleared on cancel. Callers can test either the return value or an empty
-            // FileName.
-            var bRetVal = (ofd.ShowDialog() == DialogResult.OK);
-            FileName = bRetVal ? ofd.FileName : string.Empty;
-            return bRetVal;
+                Filter = this.SetFilter(),
+                FilterIndex = this.FilterIndex,
+                DefaultExt = this.DefaultExt,
+                RestoreDirectory = this.RestoreDirectory
+            })
+            {
+                // FileName is cleared on cancel. Callers can test either the return value or an
+                // empty FileName.
+                var bRetVal = (ofd.ShowDialog() == DialogResult.OK);
+                FileName = bRetVal ? ofd.FileName : string.Empty;
+                return bRetVal;
+            }
         }
 
         private bool FileSaveAsDialog()
         {
             // The current FileName seeds the save dialog, so set it beforehand to suggest a name.
-            var sfd = new SaveFileDialog
+            using (var sfd = new SaveFileDialog
             {
                 InitialDirectory = this.InitialDirectory,
                 Title = this.Title,
                 FileName = this.FileName,
                 Filter = this.SetFilter(),
-                FilterIndex = this.FilterIndex
-            };
-
-            var bRetVal = (sfd.ShowDialog() == DialogResult.OK);
-            FileName = bRetVal ? sfd.FileName : string.Empty;
-            return bRetVal;
+                FilterIndex = this.FilterIndex,
+                DefaultExt = this.DefaultExt,
+                RestoreDirectory = this.RestoreDirectory
+            })
+            {
+                var bRetVal = (sfd.ShowDialog() == DialogResult.OK);
+                FileName = bRetVal ? sfd.FileName : string.Empty;
+                return bRetVal;
+            }
         }
 
         /// <summary>

@@ -118,6 +118,103 @@ namespace Zip2Go.Tests
         }
 
         [Fact]
+        public void TheFolderTreeKeepsItsFoldersWhenItsWindowIsRecreatedAndReleasesEveryExpandedOneWhenItGoes()
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            string desktop = Path.Combine(TestHost.Folder, "treehome");
+            Directory.CreateDirectory(Path.Combine(desktop, "Projects", "one"));
+            Environment.SetEnvironmentVariable("HOME", desktop);
+            try
+            {
+                FolderBrowser.ShellItem projects;
+                using (Form form = new Form())
+                {
+                    FolderBrowser.ExplorerTreeView tree = new FolderBrowser.ExplorerTreeView();
+                    form.Controls.Add(tree);
+                    form.Show();
+                    TreeNode node = tree.Controls.OfType<TreeView>().Single().Nodes[0].Nodes[0];
+                    projects = (FolderBrowser.ShellItem)node.Tag;
+                    node.Expand();
+                    tree.BorderStyle = BorderStyle.FixedSingle;
+                    Assert.NotNull(projects.ShellFolder);
+                    Assert.Equal("one", ((FolderBrowser.ShellItem)projects.GetSubFolders(projects).Cast<object>().Single()).DisplayName);
+                }
+                Assert.Equal(IntPtr.Zero, projects.PIDL);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
+        [Fact]
+        public void ARootItemThatIsFinalizedLeavesTheSharedDesktopFolderToTheOtherItems()
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            string desktop = Path.Combine(TestHost.Folder, "sharedhome");
+            Directory.CreateDirectory(Path.Combine(desktop, "Projects", "one"));
+            Environment.SetEnvironmentVariable("HOME", desktop);
+            try
+            {
+                using (FolderBrowser.ExplorerTreeView tree = new FolderBrowser.ExplorerTreeView())
+                {
+                    DropARootItem();
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                    FolderBrowser.ShellItem projects = tree.TheRootChildren.Cast<FolderBrowser.ShellItem>().Single();
+                    Assert.Equal("one", ((FolderBrowser.ShellItem)projects.GetSubFolders(projects).Cast<object>().Single()).DisplayName);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void DropARootItem() => new FolderBrowser.ShellItem();
+
+        [Fact]
+        public void ANewFolderNameWithAnInvalidCharacterKeepsTheNewFolderDialogOpen()
+        {
+            using (TestHost.StartWindow())
+            using (ExtractDialog.frmNewFolder dialog = new ExtractDialog.frmNewFolder(TestHost.Folder))
+            using (Timer answer = new Timer { Interval = 50 })
+            using (Timer drive = new Timer { Interval = 100 })
+            {
+                var errors = new System.Collections.Generic.List<string>();
+                bool openAfterTheError = false;
+                answer.Tick += (sender, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form.Modal && form != dialog).ToList())
+                    {
+                        errors.Add(box.Text);
+                        box.DialogResult = DialogResult.OK;
+                    }
+                };
+                drive.Tick += (sender, e) =>
+                {
+                    drive.Stop();
+                    if (errors.Count == 0)
+                    {
+                        dialog.Controls.Find("textBoxNewFolder", true).Single().Text = "a/b";
+                        ((Button)dialog.Controls.Find("buttonOK", true).Single()).PerformClick();
+                        drive.Start();
+                        return;
+                    }
+                    openAfterTheError = dialog.Visible;
+                    dialog.DialogResult = DialogResult.Cancel;
+                };
+                answer.Start();
+                drive.Start();
+                dialog.ShowDialog();
+                Assert.Equal(new[] { "Error" }, errors);
+                Assert.True(openAfterTheError);
+                Assert.Equal(string.Empty, dialog.NewFolderName);
+            }
+        }
+
+        [Fact]
         public void ExtractThroughTheDialogWithAFolderTreeNeverExpandedLeavesTheWindowWorking()
         {
             string home = Environment.GetEnvironmentVariable("HOME");
