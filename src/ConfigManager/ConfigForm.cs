@@ -406,8 +406,9 @@ namespace ConfigManager
 			PathData.OutputFolder = outputFolder;
 			appSettings["DefaultFolder"] = outputFolder;
 			appSettings["RecentFiles"] = configSettings.RecentFilesCount;
-			appSettings["MRUStyle"] = configSettings.mruStyle;
-			appSettings["MRUFileNameLength"] = configSettings.mruFileNameTruncation;
+			// A style or length that was never set is saved as -1, so it stays unset.
+			appSettings["MRUStyle"] = configSettings.useMRUStyle ? configSettings.mruStyle : -1;
+			appSettings["MRUFileNameLength"] = configSettings.useMRUFileNameTruncation ? configSettings.mruFileNameTruncation : -1;
 			appSettings["OldStyleExtract"] = configSettings.OldStyleExtract ? "1" : "0";
 			appSettings["DoNotPromptSaveOnDirty"] = configSettings.DoNotPromptToSaveOnDirtyFile ? "1" : "0";
 

@@ -9,8 +9,8 @@ namespace FileScanNS
 {
 	/// <summary>
 	/// Writes a plain-text report of the files under an install root, one section per folder. The
-	/// report is opened in the constructor and closed at the end of ScanFiles, so one instance
-	/// gives one report.
+	/// report is opened in the constructor and closed when ScanFiles ends, so one instance gives
+	/// one report.
 	/// </summary>
 	public class FileScan
 	{
@@ -29,35 +29,46 @@ namespace FileScanNS
 
 		public bool ScanFiles(string rootX)
 		{
-			// An empty or missing root falls back to C:\MCAMX\. False is returned only when that
-			// folder is missing too.
-			if(rootX == string.Empty || !Directory.Exists(rootX))
+			// The report is closed on every way out.
+			try
 			{
-				rootX = "C:\\MCAMX\\";
-				if(!Directory.Exists(rootX))
+				// No report file could be created.
+				if(_sw == null)
 					return false;
+
+				// An empty or missing root falls back to C:\MCAMX\. False is returned only when that
+				// folder is missing too.
+				if(rootX == string.Empty || !Directory.Exists(rootX))
+				{
+					rootX = "C:\\MCAMX\\";
+					if(!Directory.Exists(rootX))
+						return false;
+				}
+
+				// Paths are built by concatenation, so the root must end in a backslash: "C:\MCAMX\" +
+				// "APPS" + "\" gives "C:\MCAMX\APPS\".
+				DoFileScan(rootX);
+
+				//Scan most of the files..
+				foreach(string s in folders)
+				{
+					_sw.WriteLine(); //Blank line.
+					DoFileScan(rootX + s + "\\");
+				}
+
+				//Scan some of the Common files.
+				foreach(string s in foldersCommon)
+				{
+					_sw.WriteLine(); //Blank line.
+					DoFileScan(rootX + "COMMON\\" + s + "\\");
+				}
+
+				return true;
 			}
-
-			// Paths are built by concatenation, so the root must end in a backslash: "C:\MCAMX\" +
-			// "APPS" + "\" gives "C:\MCAMX\APPS\".
-			DoFileScan(rootX);
-
-			//Scan most of the files..
-			foreach(string s in folders)
+			finally
 			{
-				_sw.WriteLine(); //Blank line.
-				DoFileScan(rootX + s + "\\");
+				CloseFile();
 			}
-
-			//Scan some of the Common files.
-			foreach(string s in foldersCommon)
-			{
-				_sw.WriteLine(); //Blank line.
-				DoFileScan(rootX + "COMMON\\" + s + "\\");
-			}
-
-			CloseFile();
-			return true;
 		}
 
 

@@ -8,8 +8,8 @@ namespace GetRegistryNS
 {
     /// <summary>
     /// Dumps registry keys and values into a text report. The StreamWriter constructor writes into
-    /// the caller's writer with no header. The parameterless one leaves sw null, so the dump
-    /// methods return false.
+    /// the caller's writer with no header. The parameterless one, or a report file that cannot be
+    /// created, leaves sw null, so the dump methods return false.
     /// </summary>
     internal class GetRegistry
     {
@@ -26,8 +26,10 @@ namespace GetRegistryNS
         {
             this.fileName = fileName;
 
-            OpenStreamWriter(false);
-            WriteHeader();
+            if (OpenStreamWriter(false))
+            {
+                WriteHeader();
+            }
         }
 
         public GetRegistry(string fileName, bool append)
@@ -36,9 +38,7 @@ namespace GetRegistryNS
 
             // A header is written only for a new file, so an appended section follows the existing
             // header.
-            OpenStreamWriter(append);
-
-            if (!append)
+            if (OpenStreamWriter(append) && !append)
             {
                 WriteHeader();
             }
@@ -51,7 +51,8 @@ namespace GetRegistryNS
 
         /// <summary>
         /// The second key is read only if the first exists and is written. The first is dumped
-        /// alone, the second with all its subkeys.
+        /// alone, the second with all its subkeys. A report file this instance opened is then
+        /// complete and is closed.
         /// </summary>
         public bool GetRegistryData()
         {
@@ -62,6 +63,11 @@ namespace GetRegistryNS
             {
                 // Dorriria
                 bRetVal = GetRegistryDataHKCU(PathData.RegKey, true);
+            }
+
+            if (fileName != string.Empty)
+            {
+                CloseFile();
             }
 
             return bRetVal;
@@ -83,30 +89,32 @@ namespace GetRegistryNS
         /// </summary>
         public string GetRegistryDataValueHKLM(string regKeyName, string valueName)
         {
-            var rkeyRead = Registry.LocalMachine.OpenSubKey(regKeyName);
-
-            if (rkeyRead == null)
+            using (var rkeyRead = Registry.LocalMachine.OpenSubKey(regKeyName))
             {
-                return string.Empty;
+                if (rkeyRead == null)
+                {
+                    return string.Empty;
+                }
+
+                var rkeyObj = rkeyRead.GetValue(valueName);
+
+                return rkeyObj == null ? string.Empty : rkeyObj.ToString();
             }
-
-            var rkeyObj = rkeyRead.GetValue(valueName);
-
-            return rkeyObj == null ? string.Empty : rkeyObj.ToString();
         }
 
         public string GetRegistryDataValueHKCU(string regKeyName, string valueName)
         {
-            var rkeyRead = Registry.CurrentUser.OpenSubKey(regKeyName);
-
-            if (rkeyRead == null)
+            using (var rkeyRead = Registry.CurrentUser.OpenSubKey(regKeyName))
             {
-                return string.Empty;
+                if (rkeyRead == null)
+                {
+                    return string.Empty;
+                }
+
+                var rkeyObj = rkeyRead.GetValue(valueName);
+
+                return rkeyObj == null ? string.Empty : rkeyObj.ToString();
             }
-
-            var rkeyObj = rkeyRead.GetValue(valueName);
-
-            return rkeyObj == null ? string.Empty : rkeyObj.ToString();
         }
 
         private void WriteHeader()
@@ -152,9 +160,10 @@ namespace GetRegistryNS
         /// </summary>
         private bool GetRegKeyData(RegistryKey hive, string targetName, bool getSubKeys)
         {
-            var rkey = hive.OpenSubKey(targetName);
-
-            return GetRegKeys(rkey, getSubKeys);
+            using (var rkey = hive.OpenSubKey(targetName))
+            {
+                return GetRegKeys(rkey, getSubKeys);
+            }
         }
 
         /// <summary>
@@ -246,8 +255,10 @@ namespace GetRegistryNS
 
                 foreach (var name in subkeyNames)
                 {
-                    var subkey = rkey.OpenSubKey(name);
-                    GetRegKeys(subkey, true);
+                    using (var subkey = rkey.OpenSubKey(name))
+                    {
+                        GetRegKeys(subkey, true);
+                    }
                 }
             }
 

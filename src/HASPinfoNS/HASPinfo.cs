@@ -75,14 +75,14 @@ namespace HASPinfoNS
             try
             {
                 var xdes = new XML_DeSerializer();
-                // If deserializing returns false, nothing more is written. The XML is still
-                // deleted below, and the method returns false.
+                // If deserializing returns false or throws, nothing more is written. The XML is
+                // still deleted below, and the method returns false.
                 bRetVal = xdes.Deserialize(FileNameXML, ref data);
             }
             catch (Exception ex)
             {
                 Messages.ExceptionMsgBox(string.Format(Resources.Load(ResID.IDS_ERROR_READING), FileNameXML), ex);
-                return false;
+                bRetVal = false;
             }
 
             if (bRetVal)

@@ -88,15 +88,17 @@ namespace InteropDLL
 			else
 			{
 				// else use the registry
-				RegistryKey rk = Registry.CurrentUser.OpenSubKey(PathData.RegKey) ;	
-				if(rk != null)
+				using(RegistryKey rk = Registry.CurrentUser.OpenSubKey(PathData.RegKey))
 				{
-					dir = rk.GetValue("Directory").ToString();
-
-					if(Directory.Exists(dir))
+					if(rk != null)
 					{
-						dir = Path.Combine(dir, "Resources");
-						found = File.Exists(Path.Combine(dir, ResDLL));
+						dir = rk.GetValue("Directory", string.Empty).ToString();
+
+						if(Directory.Exists(dir))
+						{
+							dir = Path.Combine(dir, "Resources");
+							found = File.Exists(Path.Combine(dir, ResDLL));
+						}
 					}
 				}
 			}

@@ -42,9 +42,10 @@ namespace Zip2GoDataNS
 			try
 			{
 				XmlSerializer serializer = new XmlSerializer(typeof(Zip2GoData));
-				TextReader reader = new StreamReader(XMLfilename);
-				z2gData = (Zip2GoData) serializer.Deserialize(reader);
-				reader.Close();
+				using(TextReader reader = new StreamReader(XMLfilename))
+				{
+					z2gData = (Zip2GoData) serializer.Deserialize(reader);
+				}
 			}
 			catch(Exception e)
 			{

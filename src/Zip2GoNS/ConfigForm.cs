@@ -645,7 +645,8 @@ namespace Zip2GoNS
             appSettings["DefaultFolder"] = folder;
             appSettings["RecentFiles"] = (int)configSettings.RecentFilesCount;
             appSettings["MRUStyle"] = (int)configSettings.mruStyle;
-            appSettings["MRUFileNameLength"] = (int)configSettings.mruFileNameTruncation;
+            // A length that was never set is saved as -1, so it stays unset.
+            appSettings["MRUFileNameLength"] = configSettings.useMRUFileNameTruncation ? (int)configSettings.mruFileNameTruncation : -1;
             appSettings["ConfirmFileDeletes"] = (configSettings.ConfirmFileDeletes ? "1" : "0");
             appSettings["OldStyleExtract"] = (configSettings.OldStyleExtract ? "1" : "0");
             appSettings["DoNotPromptSaveOnDirty"] = (configSettings.DoNotPromptToSaveOnDirtyFile ? "1" : "0");

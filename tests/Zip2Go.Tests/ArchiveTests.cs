@@ -80,14 +80,27 @@ namespace Zip2Go.Tests
         }
 
         [Fact]
-        public void AReportWhoseFileCannotBeCreatedIsShownAsAnErrorAndNotWritten()
+        public void AReportIsCompleteWhenWrittenAndShownAsAnErrorWhenItsFileCannotBeCreated()
         {
+            string registryReport = Path.Combine(TestHost.Folder, "registry.txt");
             string report = Path.Combine(TestHost.Folder, "no such folder", "report.txt");
             using (TestHost.StartWindow())
             {
+                Assert.True(new GetRegistryNS.GetRegistry(registryReport).GetRegistryData());
+                Assert.Contains("HKEY_CURRENT_USER\\Software\\QuameFen", File.ReadAllText(registryReport), System.StringComparison.OrdinalIgnoreCase);
+
                 FileScan fileScan = null;
-                Assert.Equal(new[] { "Error" }, TestHost.AnswerDialogs(DialogResult.OK, () => fileScan = new FileScan(report)));
+                FileScanNS.FileScan olderFileScan = null;
+                GetRegistryNS.GetRegistry registry = null;
+                Assert.Equal(new[] { "Error", "Error", "Error" }, TestHost.AnswerDialogs(DialogResult.OK, () =>
+                {
+                    fileScan = new FileScan(report);
+                    olderFileScan = new FileScanNS.FileScan(report);
+                    registry = new GetRegistryNS.GetRegistry(report);
+                }));
                 Assert.False(fileScan.ScanFiles(TestHost.Folder));
+                Assert.False(olderFileScan.ScanFiles(TestHost.Folder));
+                Assert.False(registry.GetRegistryData());
             }
         }
 

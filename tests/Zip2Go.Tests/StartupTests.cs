@@ -1,4 +1,5 @@
 using System.Linq;
+using Microsoft.Win32;
 using System.Windows.Forms;
 using Xunit;
 using Zip2Go.Common.Resources;
@@ -19,6 +20,33 @@ namespace Zip2Go.Tests
                 Assert.Equal(new[] { "Name", "Path", "Type", "Modified", "Size", "Packed" }, listView.Columns.Cast<ColumnHeader>().Select(column => column.Text));
                 Assert.Equal("Ready", window.Controls.OfType<StatusBar>().Single().Text);
                 Assert.Equal(PathData.OutputFolder, new ConfigForm(false).configSettings.OutputFolder);
+            }
+        }
+
+        [Fact]
+        public void TheStringTableLookupThroughTheRegistryReportsItMissingWhenTheHostFolderIsNotSet()
+        {
+            using (TestHost.StartWindow())
+            {
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(PathData.RegKey, true))
+                {
+                    key.DeleteValue("Directory");
+                }
+                try
+                {
+                    string found = null, foundByOlder = null;
+                    Assert.Equal(new[] { "FATAL ERROR!", "FATAL ERROR!" }, TestHost.AnswerDialogs(DialogResult.OK, () =>
+                    {
+                        found = new ErrorDLL().Check_Zip2GoResDLL(false);
+                        foundByOlder = new InteropDLL.ErrorDLL().Check_Zip2GoResDLL(false);
+                    }));
+                    Assert.Equal(string.Empty, found);
+                    Assert.Equal(string.Empty, foundByOlder);
+                }
+                finally
+                {
+                    HostRunner.Host.Setup();
+                }
             }
         }
 
