@@ -94,14 +94,12 @@ namespace Zip2Go.Tests
         [Fact]
         public void TheFolderTreeShowsTheSubFoldersOfTheDesktopAndExpandsThem()
         {
-            string home = Environment.GetEnvironmentVariable("HOME");
             string desktop = Path.Combine(TestHost.Folder, "desktop");
             Directory.CreateDirectory(Path.Combine(desktop, "Projects", "one"));
             Directory.CreateDirectory(Path.Combine(desktop, "Documents"));
             Directory.CreateDirectory(Path.Combine(desktop, ".hidden"));
             TestHost.WriteFile(Path.Combine(desktop, "file.txt"), "not a folder");
-            Environment.SetEnvironmentVariable("HOME", desktop);
-            try
+            TestHost.WithHome(desktop, () =>
             {
                 using (FolderBrowser.ExplorerTreeView tree = new FolderBrowser.ExplorerTreeView())
                 {
@@ -110,21 +108,15 @@ namespace Zip2Go.Tests
                     Assert.Equal(new[] { false, true }, children.Select(item => item.HasSubFolder));
                     Assert.Equal(Path.Combine(desktop, "Projects", "one"), children[1].GetSubFolders(children[1]).Cast<FolderBrowser.ShellItem>().Single().Path);
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("HOME", home);
-            }
+            });
         }
 
         [Fact]
         public void TheFolderTreeKeepsItsFoldersWhenItsWindowIsRecreatedAndReleasesEveryExpandedOneWhenItGoes()
         {
-            string home = Environment.GetEnvironmentVariable("HOME");
             string desktop = Path.Combine(TestHost.Folder, "treehome");
             Directory.CreateDirectory(Path.Combine(desktop, "Projects", "one"));
-            Environment.SetEnvironmentVariable("HOME", desktop);
-            try
+            TestHost.WithHome(desktop, () =>
             {
                 FolderBrowser.ShellItem projects;
                 using (Form form = new Form())
@@ -140,21 +132,15 @@ namespace Zip2Go.Tests
                     Assert.Equal("one", ((FolderBrowser.ShellItem)projects.GetSubFolders(projects).Cast<object>().Single()).DisplayName);
                 }
                 Assert.Equal(IntPtr.Zero, projects.PIDL);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("HOME", home);
-            }
+            });
         }
 
         [Fact]
         public void ARootItemThatIsFinalizedLeavesTheSharedDesktopFolderToTheOtherItems()
         {
-            string home = Environment.GetEnvironmentVariable("HOME");
             string desktop = Path.Combine(TestHost.Folder, "sharedhome");
             Directory.CreateDirectory(Path.Combine(desktop, "Projects", "one"));
-            Environment.SetEnvironmentVariable("HOME", desktop);
-            try
+            TestHost.WithHome(desktop, () =>
             {
                 using (FolderBrowser.ExplorerTreeView tree = new FolderBrowser.ExplorerTreeView())
                 {
@@ -164,11 +150,7 @@ namespace Zip2Go.Tests
                     FolderBrowser.ShellItem projects = tree.TheRootChildren.Cast<FolderBrowser.ShellItem>().Single();
                     Assert.Equal("one", ((FolderBrowser.ShellItem)projects.GetSubFolders(projects).Cast<object>().Single()).DisplayName);
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("HOME", home);
-            }
+            });
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -217,40 +199,38 @@ namespace Zip2Go.Tests
         [Fact]
         public void ExtractThroughTheDialogWithAFolderTreeNeverExpandedLeavesTheWindowWorking()
         {
-            string home = Environment.GetEnvironmentVariable("HOME");
             string plainHome = Path.Combine(TestHost.Folder, "plainhome");
             TestHost.WriteFile(Path.Combine(plainHome, "file.txt"), "no sub-folders here");
             var thrown = new System.Collections.Generic.List<Exception>();
             System.Threading.ThreadExceptionEventHandler onThrown = (sender, e) => thrown.Add(e.Exception);
-            Environment.SetEnvironmentVariable("HOME", plainHome);
             Application.ThreadException += onThrown;
             try
             {
-                using (frmZip2Go window = OpenWindow("dialog.zip"))
+                TestHost.WithHome(plainHome, () =>
                 {
-                    MenuItem extract = TestHost.Item(TestHost.Item(window.Menu, "Command"), "Extract...");
-                    Assert.Equal(new[] { "Extract - dialog.zip" }, TestHost.AnswerDialogs(DialogResult.OK, extract.PerformClick));
-                    Application.DoEvents();
-                    Assert.Empty(thrown);
-                    Assert.Equal(new[] { "a.txt", "b.nc", "c.bin", "file.txt" }, Directory.GetFiles(plainHome, "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(name => name));
-                    Assert.Equal(new[] { "Still waiting" }, TestHost.AnswerDialogs(DialogResult.OK, () => MessageBox.Show("answer me", "Still waiting")));
-                }
+                    using (frmZip2Go window = OpenWindow("dialog.zip"))
+                    {
+                        MenuItem extract = TestHost.Item(TestHost.Item(window.Menu, "Command"), "Extract...");
+                        Assert.Equal(new[] { "Extract - dialog.zip" }, TestHost.AnswerDialogs(DialogResult.OK, extract.PerformClick));
+                        Application.DoEvents();
+                        Assert.Empty(thrown);
+                        Assert.Equal(new[] { "a.txt", "b.nc", "c.bin", "file.txt" }, Directory.GetFiles(plainHome, "*", SearchOption.AllDirectories).Select(Path.GetFileName).OrderBy(name => name));
+                        Assert.Equal(new[] { "Still waiting" }, TestHost.AnswerDialogs(DialogResult.OK, () => MessageBox.Show("answer me", "Still waiting")));
+                    }
+                });
             }
             finally
             {
                 Application.ThreadException -= onThrown;
-                Environment.SetEnvironmentVariable("HOME", home);
             }
         }
 
         [Fact]
         public void OkPutsTheChosenFolderFirstInTheRecentFoldersAndKeepsTheOthersOnce()
         {
-            string home = Environment.GetEnvironmentVariable("HOME");
             string chosen = Path.Combine(TestHost.Folder, "chosen");
             Directory.CreateDirectory(chosen);
-            Environment.SetEnvironmentVariable("HOME", chosen);
-            try
+            TestHost.WithHome(chosen, () =>
             {
                 using (TestHost.StartWindow())
                 {
@@ -272,11 +252,7 @@ namespace Zip2Go.Tests
                     }
                     Registry.CurrentUser.DeleteSubKeyTree(recent);
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("HOME", home);
-            }
+            });
         }
 
         [Fact]

@@ -98,6 +98,23 @@ namespace Zip2Go.Tests
         }
 
         /// <summary>
+        /// Runs the action with HOME, the shell stand-in's desktop, at the given folder.
+        /// </summary>
+        public static void WithHome(string folder, Action action)
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            Environment.SetEnvironmentVariable("HOME", folder);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("HOME", home);
+            }
+        }
+
+        /// <summary>
         /// The menu's item with the given text.
         /// </summary>
         public static MenuItem Item(Menu menu, string text) => menu.MenuItems.Cast<MenuItem>().Single(item => item.Text == text);
