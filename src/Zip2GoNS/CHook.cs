@@ -111,7 +111,7 @@ namespace Zip2GoNS
         /// <returns>true if found</returns>
         public bool Check_Z2GdataDLL()
         {
-            StringBuilder cHookDir = new StringBuilder(260);
+            StringBuilder cHookDir = new StringBuilder(PathData.MAX_PATH);
             try
             {
                 CHook.GetCHookDir(cHookDir);
@@ -147,7 +147,7 @@ namespace Zip2GoNS
             if (use_Z2GdataDLL)
             {
                 // Find resource DLL location from the Z2Gdata DLL
-                StringBuilder resDir = new StringBuilder(260);
+                StringBuilder resDir = new StringBuilder(PathData.MAX_PATH);
                 try
                 {
                     CHook.GetResourceFilePath(resDir);

@@ -150,8 +150,7 @@ namespace Zip2GoNS
 
         public static string GetMainWelrivikDir()
         {
-            // The capacity of 260 characters matches the Windows MAX_PATH length.
-            StringBuilder sb = new StringBuilder(260);
+            StringBuilder sb = new StringBuilder(MAX_PATH);
             try
             {
                 CHook.GetMainWelrivikDir(sb);
@@ -182,7 +181,7 @@ namespace Zip2GoNS
 
         private static string GetCHookDir()
         {
-            StringBuilder sb = new StringBuilder(260);
+            StringBuilder sb = new StringBuilder(MAX_PATH);
             try
             {
                 CHook.GetCHookDir(sb);
@@ -197,7 +196,7 @@ namespace Zip2GoNS
 
         public static string GetXRegKeyName()
         {
-            StringBuilder sb = new StringBuilder(260);
+            StringBuilder sb = new StringBuilder(MAX_PATH);
             string result = string.Empty;
 
             try

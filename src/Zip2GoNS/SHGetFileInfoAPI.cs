@@ -16,7 +16,7 @@ namespace Zip2GoNS
             public IntPtr hIcon;
             public int    iIcon;
             public uint   dwAttributes;
-            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = PathData.MAX_PATH)]
             public string szDisplayName;
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
             public string szTypeName;

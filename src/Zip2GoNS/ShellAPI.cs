@@ -92,7 +92,7 @@ namespace Zip2GoNS
     }
 
     /// <summary>
-    /// Field order and the fixed string sizes of 260 and 80 characters must match the native
+    /// Field order and the fixed string sizes of MAX_PATH and 80 characters must match the native
     /// layout, because the size of this struct is passed as cbFileInfo.
     /// </summary>
     public struct SHFILEINFO
@@ -100,7 +100,7 @@ namespace Zip2GoNS
       public IntPtr hIcon;
       public int iIcon;
       public uint dwAttributes;
-      [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+      [MarshalAs(UnmanagedType.ByValTStr, SizeConst = PathData.MAX_PATH)]
       public string szDisplayName;
       [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
       public string szTypeName;
