@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Security.Permissions;
 using Zip2Go;
+using Zip2Go.Common;
 using Zip2Go.Common.Resources;
 using FolderBrowser;
 using InteropDLL;
@@ -82,13 +83,13 @@ namespace ExtractDialog
 			if(selectedCount > 0)
 			{
 				radioButton1.Checked = true;
-				formData.FilesOption = 1;
+				formData.FilesOption = (int)ExtractOption.Selected;
 			}
 			else
 			{
 				radioButton1.Enabled = false;
 				radioButton2.Checked = true;
-				formData.FilesOption = 2;
+				formData.FilesOption = (int)ExtractOption.AllFiles;
 			}
 			// Read after the defaults so stored check box states override them and reach formData
 			// through the handlers.
@@ -242,13 +243,13 @@ namespace ExtractDialog
        switch(c.Name)
        {
          case "radioButton1":
-           formData.FilesOption = 1;
+           formData.FilesOption = (int)ExtractOption.Selected;
 				break;
          case "radioButton2":
-           formData.FilesOption = 2;
+           formData.FilesOption = (int)ExtractOption.AllFiles;
            break;
          case "radioButton3":
-           formData.FilesOption = 3;
+           formData.FilesOption = (int)ExtractOption.FilterFiles;
            break;
        }
      }

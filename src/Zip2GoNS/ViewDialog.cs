@@ -49,8 +49,7 @@ namespace Zip2GoNS {
 		/// KeyPreview is on, so Esc reaches this handler even while the text box has focus.
 		/// </summary>
 		private void ViewDialogKeyPress(object sender, KeyPressEventArgs e) {
-			//Code 27 is ESC
-			if (e.KeyChar == (char)27)
+			if (e.KeyChar == (char)Keys.Escape)
 				Hide();
 		}
 
