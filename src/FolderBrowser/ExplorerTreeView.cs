@@ -137,11 +137,11 @@ namespace FolderBrowser
                 }
 
                 // A zero PIDL means there is nothing to free.
-                if (item.PIDL != (IntPtr)0)
+                if (item.PIDL != IntPtr.Zero)
                 {
                     Marshal.FreeCoTaskMem(item.PIDL);
                     GC.SuppressFinalize(item.PIDL);
-                    item.PIDL = (IntPtr)0;
+                    item.PIDL = IntPtr.Zero;
                 }
             }
 
@@ -154,11 +154,11 @@ namespace FolderBrowser
                     item.ShellFolder = null;
                 }
 
-                if (item.PIDL != (IntPtr)0)
+                if (item.PIDL != IntPtr.Zero)
                 {
                     Marshal.FreeCoTaskMem(item.PIDL);
                     GC.SuppressFinalize(item.PIDL);
-                    item.PIDL = (IntPtr)0;
+                    item.PIDL = IntPtr.Zero;
                 }
             }
 
@@ -171,11 +171,11 @@ namespace FolderBrowser
                     TheRootShellItem.ShellFolder = null;
                 }
 
-                if (TheRootShellItem.PIDL != (IntPtr)0)
+                if (TheRootShellItem.PIDL != IntPtr.Zero)
                 {
                     Marshal.FreeCoTaskMem(TheRootShellItem.PIDL);
                     GC.SuppressFinalize(TheRootShellItem.PIDL);
-                    TheRootShellItem.PIDL = (IntPtr)0;
+                    TheRootShellItem.PIDL = IntPtr.Zero;
                 }
             }
         }

@@ -194,7 +194,7 @@ namespace GetRegistryNS
                             {
                                 // DWORDs come back as signed Int32, and masking to 32 bits shows
                                 // the unsigned value. Example: -1 prints 0xffffffff (4294967295).
-                                var dWord = (long)n & 0x00000000ffffffff;
+                                var dWord = n & 0x00000000ffffffff;
                                 sw.WriteLine(" " + v[i] + " = 0x" + dWord.ToString("x8") + " (" + dWord.ToString() + ")");
                             }
                             else

@@ -643,10 +643,10 @@ namespace Zip2GoNS
             }
             PathData.OutputFolder = folder;
             appSettings["DefaultFolder"] = folder;
-            appSettings["RecentFiles"] = (int)configSettings.RecentFilesCount;
-            appSettings["MRUStyle"] = (int)configSettings.mruStyle;
+            appSettings["RecentFiles"] = configSettings.RecentFilesCount;
+            appSettings["MRUStyle"] = configSettings.mruStyle;
             // A length that was never set is saved as -1, so it stays unset.
-            appSettings["MRUFileNameLength"] = configSettings.useMRUFileNameTruncation ? (int)configSettings.mruFileNameTruncation : -1;
+            appSettings["MRUFileNameLength"] = configSettings.useMRUFileNameTruncation ? configSettings.mruFileNameTruncation : -1;
             appSettings["ConfirmFileDeletes"] = (configSettings.ConfirmFileDeletes ? "1" : "0");
             appSettings["OldStyleExtract"] = (configSettings.OldStyleExtract ? "1" : "0");
             appSettings["DoNotPromptSaveOnDirty"] = (configSettings.DoNotPromptToSaveOnDirtyFile ? "1" : "0");
