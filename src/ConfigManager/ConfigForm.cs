@@ -284,8 +284,6 @@ namespace ConfigManager
 			tbOutputFolder.Text = outputFolder;
 			configSettings.OutputFolder = outputFolder;
 
-			string user = (string) appSettings["UserName"];
-
 			//recent files
 			string recentFiles = (string) appSettings.GetValue("RecentFiles", "4");
 			// The stored count must lie in 0..MaxRecentFiles (9). Anything else, or unreadable
@@ -339,30 +337,24 @@ namespace ConfigManager
 
 			//Confirm Deletes
 			string confirmFileDeletes = (string) appSettings.GetValue("ConfirmFileDeletes", "0");
-			bool confirmDeletes;
 			// Only 0 or 1 is accepted. Any other value keeps the previous setting.
 			if(ConvertToInt(confirmFileDeletes, out val) && CheckValue(val, 0, 1, false))
 			{
-				confirmDeletes = val == 1 ? true : false;
-				configSettings.ConfirmFileDeletes = confirmDeletes;
+				configSettings.ConfirmFileDeletes = val == 1;
 			}
 
 			//OldStyleExtract
 			string oldStyleExtract = (string) appSettings.GetValue("OldStyleExtract", "0"); //0 is new style...1 is old style
-			bool bNewStyle;
 			if(ConvertToInt(oldStyleExtract, out val) && CheckValue(val, 0, 1, false))
 			{
-				bNewStyle = val == 1 ? true : false; //0 is new style...1 is old style
-				configSettings.OldStyleExtract = bNewStyle;
+				configSettings.OldStyleExtract = val == 1; //0 is new style...1 is old style
 			}
 
 			//Do Not Prompt To Save on Dirty File
 			string donotPromptSaveOnDirty = (string) appSettings.GetValue("DoNotPromptSaveOnDirty", "0"); //0 is prompt...1 is do not prompt
-			bool bDoNotPromptToSaveOnDirtyFile;
 			if(ConvertToInt(donotPromptSaveOnDirty, out val) && CheckValue(val, 0, 1, false))
 			{
-				bDoNotPromptToSaveOnDirtyFile = val == 1 ? true : false; //0 is prompt...1 is do not prompt
-				configSettings.DoNotPromptToSaveOnDirtyFile = bDoNotPromptToSaveOnDirtyFile;
+				configSettings.DoNotPromptToSaveOnDirtyFile = val == 1; //0 is prompt...1 is do not prompt
 			}
 			// Setting Checked fires CheckedChanged, which writes the same value back.
 			cbxDoNotPromptSaveOnDirtyFile.Checked = configSettings.DoNotPromptToSaveOnDirtyFile;

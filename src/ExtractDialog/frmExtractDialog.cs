@@ -202,7 +202,7 @@ namespace ExtractDialog
 				return(success);
 			try
 			{
-				DirectoryInfo dir = Directory.CreateDirectory(NewFolder);
+				Directory.CreateDirectory(NewFolder);
 				success = true;
 			}
 			catch (UnauthorizedAccessException e)
@@ -219,14 +219,13 @@ namespace ExtractDialog
 
 		private void buttonNewFolder_Click(object sender, System.EventArgs e)
 		{
-			frmNewFolder frmTemp	= new frmNewFolder(m_SelectedFolder);
-			DialogResult drTemp		= frmTemp.ShowDialog();
-			if(drTemp == System.Windows.Forms.DialogResult.OK)
+			frmNewFolder newFolderForm = new frmNewFolder(m_SelectedFolder);
+			if(newFolderForm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 			{
-				if(frmTemp.NewFolderName == string.Empty)
+				if(newFolderForm.NewFolderName == string.Empty)
 					return;
 
-				string NewFolder = Path.Combine(m_SelectedFolder, frmTemp.NewFolderName);
+				string NewFolder = Path.Combine(m_SelectedFolder, newFolderForm.NewFolderName);
 				if(CreateNewFolder(NewFolder))
 				{
 					SelectionChanged(NewFolder);
@@ -476,7 +475,6 @@ namespace ExtractDialog
 				return;
 
 			RegistryKey rk = Registry.CurrentUser.CreateSubKey(registryKeyNameMRUSettings);
-			string keyVal = string.Empty;
 			if(rk != null)
 			{
             // Put path at start of list.

@@ -140,7 +140,6 @@ namespace FolderBrowser
 
             //get the info on the sub item. 
             SHFILEINFO shInfo = new SHFILEINFO();
-            shInfo = new SHFILEINFO();
             SHGFI shFlags = SHGFI.SHGFI_DISPLAYNAME | SHGFI.SHGFI_SYSICONINDEX |
                             SHGFI.SHGFI_SMALLICON | SHGFI.SHGFI_PIDL;
 

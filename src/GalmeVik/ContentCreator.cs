@@ -281,7 +281,6 @@ namespace GalmeVik
         /// <returns>True if folder exists and was processed; otherwise, false.</returns>
         private bool ProcessAssociatedPath(string entry)
         {
-            var includeFilesIgnored = new List<string>();
             if (string.IsNullOrWhiteSpace(entry))
             {
                 return false;
@@ -359,9 +358,6 @@ namespace GalmeVik
             {
                 return false;
             }
-            // These two results are discarded, so the calls have no effect.
-            Path.GetDirectoryName(path);
-            Path.GetFileName(path);
             // With a rooted path, segmentValue is also rooted, so Path.Combine inside
             // AddFoldersAndFiles resolves to segmentValue alone.
             AddFoldersAndFiles(path, segmentValue);
@@ -389,7 +385,6 @@ namespace GalmeVik
             var fileExtension = Path.GetExtension(filename).ToLower();
             var subFolderName = string.Empty;
             var foundFilePath = string.Empty;
-            var missingFilePath = string.Empty;
             var sourceEntryFolder = string.Empty;
 
             // Settings Shared and My Folders...
@@ -530,7 +525,6 @@ namespace GalmeVik
             var folder = Path.GetDirectoryName(entry);
             if (!string.IsNullOrEmpty(folder))
             {
-                var root = Path.GetPathRoot(entry);
                 if (Path.IsPathRooted(entry))
                 {
                     var logicalDrives = Directory.GetLogicalDrives();
@@ -550,7 +544,7 @@ namespace GalmeVik
             else
             {
                 // Reached only for a bare file name, giving RootDirName\baseFolder\subFolder\name.
-                tempFolder = Path.Combine(Path.Combine(RootDirName, baseFolder, subFolder, entry));
+                tempFolder = Path.Combine(RootDirName, baseFolder, subFolder, entry);
             }
 
             return tempFolder;

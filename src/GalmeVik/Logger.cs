@@ -77,7 +77,7 @@ namespace GalmeVik
                 // First create log file in the Temp folder
                 var folderName = Path.Combine(Path.GetTempPath(), MastercamPaths.TempFolderRootName);
                 Directory.CreateDirectory(folderName);
-                LogFileName = Path.Combine(Path.Combine(folderName, MastercamPaths.LogFileName));
+                LogFileName = Path.Combine(folderName, MastercamPaths.LogFileName);
             }
             return LogFileName;
         }

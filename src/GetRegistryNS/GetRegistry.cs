@@ -57,7 +57,7 @@ namespace GetRegistryNS
         public bool GetRegistryData()
         {
             // Zip2Go
-            var bRetVal = GetRegistryDataHKCU(@"Software\QuameFen", false); ;
+            var bRetVal = GetRegistryDataHKCU(@"Software\QuameFen", false);
 
             if (bRetVal)
             {

@@ -145,7 +145,7 @@ namespace Zip2GoNS
             if (sks == 3)
             {
                 prvText = labelCopyright.Text;
-                prvColor = labelCopyright.BackColor;;
+                prvColor = labelCopyright.BackColor;
                 // Blank or whitespace text leaves the label unchanged, though prvText is still
                 // saved for the restore.
                 if (_k.Trim() != string.Empty)

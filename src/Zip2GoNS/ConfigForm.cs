@@ -519,8 +519,6 @@ namespace Zip2GoNS
             tbOutputFolder.Text = text;
             configSettings.OutputFolder = text;
 
-            string name = (string)appSettings["UserName"];
-
             // Most Recent Files
             string strRecentFiles = (string)appSettings.GetValue("RecentFiles", "4");
             // A count that is not a number or lies outside 1..MaxRecentFiles, the range the control
@@ -654,8 +652,6 @@ namespace Zip2GoNS
             appSettings["ViewTypes"] = viewableList;
             appSettings["Zip2GoFileExtension"] = configSettings.Zip2GoFileExtension;
             appSettings.Save();
-
-            return;
         }
 
         /// <summary>
