@@ -39,11 +39,11 @@ namespace ExtractDialog
 
             labelCurrentFolderPath.Text = parentFolder;
 
-            var width1 = textBoxNewFolder.Width;
-            var width2 = StringSize(parentFolder);
+            var textBoxWidth = textBoxNewFolder.Width;
+            var pathWidth = StringSize(parentFolder);
             // The width fits the wider of the text box and the measured path, plus 50 pixels.
             // Example: a 200-pixel box and a 340-pixel path give 390.
-            Width = width1 > width2 ? width1 + 50 : width2 + 50;
+            Width = textBoxWidth > pathWidth ? textBoxWidth + 50 : pathWidth + 50;
 
             // Height is captured after InitializeComponent and resource layout have set it.
             frmHeight = Height;

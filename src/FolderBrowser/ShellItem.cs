@@ -277,12 +277,12 @@ namespace FolderBrowser
 
                         while (!pShell.Equals(System.IntPtr.Zero) && fetched == 1)
                         {
-                            ShellItem ParentNode = new ShellItem(m_shRootShell, pShell, this);
-                            if (!ParentNode.IsExcluded)
+                            ShellItem SubFolder = new ShellItem(m_shRootShell, pShell, this);
+                            if (!SubFolder.IsExcluded)
                             {
-                                if (ParentNode.IsValid)
+                                if (SubFolder.IsValid)
                                 {
-                                    SubFolders.Add(ParentNode);
+                                    SubFolders.Add(SubFolder);
                                 }
                             }
                             // Freeing here does not affect the child: it keeps its own combined

@@ -383,8 +383,8 @@ namespace GalmeVik
             // "a\b.welrivik" also counts.
             var isRooted = !string.IsNullOrEmpty(Path.GetDirectoryName(filename));
             var fileExtension = Path.GetExtension(filename).ToLower();
-            var subFolderName = string.Empty;
-            var foundFilePath = string.Empty;
+            var entryFile = string.Empty;
+            var entryName = string.Empty;
             var sourceEntryFolder = string.Empty;
 
             // Settings Shared and My Folders...
@@ -397,17 +397,16 @@ namespace GalmeVik
                 if (filename.Contains(MastercamPaths.SimulationFileMatch, StringComparison.OrdinalIgnoreCase))
                 {
                     // Simulation folder
-                    var oldRoot = Path.Combine(SharedFolder, MastercamPaths.MachineSimulationFolder, MastercamPaths.MachSimFolder);
+                    var simulationFolder = Path.Combine(SharedFolder, MastercamPaths.MachineSimulationFolder, MastercamPaths.MachSimFolder);
                     // Arguments are passed as (RootDirName, path), and RootDirName is never
-                    // assigned in the shown code, so the combined path depends on oldRoot being
-                    // rooted.
-                    AddFoldersAndFiles(RootDirName, oldRoot);
+                    // assigned, so the combined path depends on simulationFolder being rooted.
+                    AddFoldersAndFiles(RootDirName, simulationFolder);
                 }
                 else if (filename.Contains(MastercamPaths.ProbingFileMatch, StringComparison.OrdinalIgnoreCase))
                 {
                     // Probe Data folder
-                    var old = Path.Combine(SharedFolder, MastercamPaths.CommonFolder, MastercamPaths.ProbeDataFolder);
-                    AddFoldersAndFiles(RootDirName, old);
+                    var probeDataFolder = Path.Combine(SharedFolder, MastercamPaths.CommonFolder, MastercamPaths.ProbeDataFolder);
+                    AddFoldersAndFiles(RootDirName, probeDataFolder);
                 }
 
                 return true;
@@ -419,15 +418,15 @@ namespace GalmeVik
                 // Machine folder
                 if (isRooted)
                 {
-                    subFolderName = GetFilePath(filename, MastercamPaths.SharedFolder, MastercamPaths.MdCdFolder);
-                    foundFilePath = filename;
+                    entryFile = GetFilePath(filename, MastercamPaths.SharedFolder, MastercamPaths.MdCdFolder);
+                    entryName = filename;
                 }
                 else
                 {
                     // Example: "m.mmd" gives the entry name "Shared Mastercam\CNC_MACHINES\m.mmd"
                     // and the local path "<shared>\CNC_MACHINES\m.mmd".
-                    foundFilePath = Path.Combine(Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.MdCdFolder), filename);
-                    subFolderName = Path.Combine(welrivikSharedFolder, MastercamPaths.MdCdFolder, filename);
+                    entryName = Path.Combine(Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.MdCdFolder), filename);
+                    entryFile = Path.Combine(welrivikSharedFolder, MastercamPaths.MdCdFolder, filename);
                 }
             }
             else if (MastercamPaths.PartFileExtensions.Contains(fileExtension))
@@ -435,13 +434,13 @@ namespace GalmeVik
                 // Parts folder
                 if (isRooted)
                 {
-                    subFolderName = GetFilePath(filename, MastercamPaths.MyMastercamFolder, MastercamPaths.PartsFolder);
-                    foundFilePath = filename;
+                    entryFile = GetFilePath(filename, MastercamPaths.MyMastercamFolder, MastercamPaths.PartsFolder);
+                    entryName = filename;
                 }
                 else
                 {
-                    foundFilePath = Path.Combine(MastercamPaths.MyMastercamFolder, MastercamPaths.PartsFolder, filename);
-                    subFolderName = Path.Combine(welrivikUserFolder, MastercamPaths.PartsFolder, filename);
+                    entryName = Path.Combine(MastercamPaths.MyMastercamFolder, MastercamPaths.PartsFolder, filename);
+                    entryFile = Path.Combine(welrivikUserFolder, MastercamPaths.PartsFolder, filename);
                 }
             }
             else if (MastercamPaths.ProbeFileExtensions.Contains(fileExtension))
@@ -449,13 +448,13 @@ namespace GalmeVik
                 // Probe Data folder
                 if (isRooted)
                 {
-                    subFolderName = GetFilePath(filename, MastercamPaths.SharedFolder, MastercamPaths.ProbeDataFolder);
-                    foundFilePath = filename;
+                    entryFile = GetFilePath(filename, MastercamPaths.SharedFolder, MastercamPaths.ProbeDataFolder);
+                    entryName = filename;
                 }
                 else
                 {
-                    foundFilePath = Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.ProbeDataFolder, filename);
-                    subFolderName = Path.Combine(welrivikSharedFolder, MastercamPaths.ProbeDataFolder, filename);
+                    entryName = Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.ProbeDataFolder, filename);
+                    entryFile = Path.Combine(welrivikSharedFolder, MastercamPaths.ProbeDataFolder, filename);
                 }
             }
             else if (MastercamPaths.ImageFileExtensions.Contains(fileExtension))
@@ -463,8 +462,8 @@ namespace GalmeVik
                 // common folder
                 if (isRooted)
                 {
-                    foundFilePath = Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.CommonFolder, filename);
-                    subFolderName = Path.Combine(welrivikSharedFolder, MastercamPaths.CommonFolder, filename);
+                    entryName = Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.CommonFolder, filename);
+                    entryFile = Path.Combine(welrivikSharedFolder, MastercamPaths.CommonFolder, filename);
                 }
                 else
                 {
@@ -472,8 +471,8 @@ namespace GalmeVik
                     // For example, a post "x.pst" and "a.png" give "common\x\a.png".
                     var dirName = !string.IsNullOrEmpty(PstFileName) ? Path.GetFileNameWithoutExtension(PstFileName) : string.Empty;
                     sourceEntryFolder = Path.Combine(MastercamPaths.CommonFolder, dirName, filename);
-                    subFolderName = Path.Combine(SharedFolder, sourceEntryFolder);
-                    foundFilePath = Path.Combine(MastercamPaths.SharedFolder, sourceEntryFolder);
+                    entryFile = Path.Combine(SharedFolder, sourceEntryFolder);
+                    entryName = Path.Combine(MastercamPaths.SharedFolder, sourceEntryFolder);
                 }
             }
             else if (MastercamPaths.ToolLibraryFileExtensions.Contains(fileExtension))
@@ -482,13 +481,13 @@ namespace GalmeVik
                 sourceEntryFolder = Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.ToolsFolder);
                 if (isRooted)
                 {
-                    subFolderName = GetFilePath(filename, MastercamPaths.SharedFolder, MastercamPaths.ToolsFolder);
-                    foundFilePath = filename;
+                    entryFile = GetFilePath(filename, MastercamPaths.SharedFolder, MastercamPaths.ToolsFolder);
+                    entryName = filename;
                 }
                 else
                 {
-                    foundFilePath = Path.Combine(Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.ToolsFolder), filename);
-                    subFolderName = Path.Combine(welrivikSharedFolder, MastercamPaths.ToolsFolder, filename);
+                    entryName = Path.Combine(Path.Combine(MastercamPaths.SharedFolder, MastercamPaths.ToolsFolder), filename);
+                    entryFile = Path.Combine(welrivikSharedFolder, MastercamPaths.ToolsFolder, filename);
                 }
             }
             else if (MastercamPaths.AssociatedPostFileExtensions.Contains(fileExtension))
@@ -496,19 +495,19 @@ namespace GalmeVik
                 // PstFilePath is absolute, so Path.Combine drops the SharedFolder prefixes and
                 // both paths become the post folder plus the file name.
                 sourceEntryFolder = Path.Combine(PstFilePath, filename);
-                subFolderName = Path.Combine(SharedFolder, sourceEntryFolder);
-                foundFilePath = Path.Combine(MastercamPaths.SharedFolder, sourceEntryFolder);
+                entryFile = Path.Combine(SharedFolder, sourceEntryFolder);
+                entryName = Path.Combine(MastercamPaths.SharedFolder, sourceEntryFolder);
             }
 
-            if (string.IsNullOrEmpty(subFolderName))
+            if (string.IsNullOrEmpty(entryFile))
             {
                 return false;
             }
 
             // An entry is added even when the file is absent; FileExists records the result, so
             // the manifest also lists files that were not found, and the caller counts them missing.
-            var fileExists = File.Exists(subFolderName);
-            FileEntries.Add(new ContentFileEntry(fileExtension, subFolderName, foundFilePath, fileExists));
+            var fileExists = File.Exists(entryFile);
+            FileEntries.Add(new ContentFileEntry(fileExtension, entryFile, entryName, fileExists));
             return fileExists;
         }
 
@@ -679,8 +678,8 @@ namespace GalmeVik
 
                             var fileType = Path.GetExtension(entry.FullName).ToLower();
                             var fileExists = File.Exists(destination);
-                            var temp = destination.Substring(contentsFolder.Length);
-                            fileEntries.Add(new ContentFileEntry(fileType, destination, temp, fileExists));
+                            var entryName = destination.Substring(contentsFolder.Length);
+                            fileEntries.Add(new ContentFileEntry(fileType, destination, entryName, fileExists));
                         }
                     }
                 }

@@ -22,16 +22,16 @@ namespace Zip2GoNS
         private float opacity = 1.0F;
         private string prvText;
         private Color prvColor = Color.Black; // original back color of the label
-        private int sks = -1;
+        private int clickState = -1;
         private string lastEvent;
-        private string _k = string.Empty;
+        private string _easterEggText = string.Empty;
         private Label labelVersionNumber;
 
-        public About(string k)
+        public About(string easterEggText)
 		{
 			InitializeComponent();
             this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
-            _k = k;
+            _easterEggText = easterEggText;
 			this.Text = Resources.Load(ResID.IDS_TITLE_ABOUT) + " " + Resources.Load(ResID.IDS_NETHOOKNAME);
 			labelZip2Go.Text = Resources.Load(ResID.IDS_NETHOOKDESC);
 			labelCopyright.Text = MastercamSettings.MastercamCopyright;
@@ -141,59 +141,59 @@ namespace Zip2GoNS
         // shows the given text in place of the copyright; a middle click restores it.
         private void About_DoubleClick(object sender, EventArgs e)
         {
-            // sks is 3 only after left, right and left presses in that order.
-            if (sks == 3)
+            // clickState is 3 only after left, right and left presses in that order.
+            if (clickState == 3)
             {
                 prvText = labelCopyright.Text;
                 prvColor = labelCopyright.BackColor;
                 // Blank or whitespace text leaves the label unchanged, though prvText is still
                 // saved for the restore.
-                if (_k.Trim() != string.Empty)
-                    labelCopyright.Text = _k;
+                if (_easterEggText.Trim() != string.Empty)
+                    labelCopyright.Text = _easterEggText;
             }
         }
         private void About_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            // sks values: -1 idle, 1 after left, 2 after left then right, 3 after left, right,
-            // left. Further left presses, such as those of the double-click, keep state 3; a left
-            // press in any other state resets it to -1; a right press outside state 1 leaves sks as
-            // it is.
+            // clickState values: -1 idle, 1 after left, 2 after left then right, 3 after left,
+            // right, left. Further left presses, such as those of the double-click, keep state 3; a
+            // left press in any other state resets it to -1; a right press outside state 1 leaves
+            // clickState as it is.
             switch (e.Button)
             {
                 case MouseButtons.Left:
-                    if (sks < 0)
+                    if (clickState < 0)
                     {
-                        sks = 1;
+                        clickState = 1;
                     }
-                    else if (sks == 3 || ((lastEvent=="R") && (sks == 2)))
+                    else if (clickState == 3 || ((lastEvent=="R") && (clickState == 2)))
                     {
-                        sks = 3;
+                        clickState = 3;
                     }
                     else
                     {
-                        sks = -1;
+                        clickState = -1;
                     }
                     lastEvent = "L";
                     break;
                 case MouseButtons.Right:
-                    if ((lastEvent == "L") && (sks == 1))
+                    if ((lastEvent == "L") && (clickState == 1))
                     {
-                        sks = 2;
+                        clickState = 2;
                     }
                     lastEvent = "R";
                     break;
                 case MouseButtons.Middle:
                     // Restores only from state 3; any middle press resets the sequence.
-                    if (sks == 3)
+                    if (clickState == 3)
                     { 
                         labelCopyright.Text = prvText;
                         labelCopyright.BackColor = prvColor;
                     }
-                    sks = -1;
+                    clickState = -1;
                     lastEvent = "M";
                     break;
                 default:
-                    sks = -1;
+                    clickState = -1;
                     break;
             }
         }

@@ -44,16 +44,16 @@ namespace Zip2GoNS
       string filename = Path.Combine(PathData.TempFolder, systemInfoFilename);
       // The report is written in the temp folder and overwrites any earlier report of the same
       // name.
-      using (StreamWriter encoding = new StreamWriter(filename))
+      using (StreamWriter writer = new StreamWriter(filename))
       {
         // A failed header write only shows a message; the WMI, monitor and registry sections are
         // still attempted on the same writer.
         try
         {
-          encoding.Write(systemInfoFilename + "   (");
-          encoding.Write(DateTime.Now);
-          encoding.WriteLine(")");
-          encoding.WriteLine();
+          writer.Write(systemInfoFilename + "   (");
+          writer.Write(DateTime.Now);
+          writer.WriteLine(")");
+          writer.WriteLine();
         }
         catch (Exception e)
         {
@@ -61,18 +61,18 @@ namespace Zip2GoNS
         }
 
         // Order of sections in the file: header, WMI topics, monitor list, then registry data.
-        GetData_WMI(encoding);
+        GetData_WMI(writer);
 
-        encoding.Write(GetMonitorData());
-        encoding.WriteLine();
-        encoding.WriteLine();
+        writer.Write(GetMonitorData());
+        writer.WriteLine();
+        writer.WriteLine();
 
-        GetRegistryNS.GetRegistry reg = new GetRegistryNS.GetRegistry(encoding);
+        GetRegistryNS.GetRegistry reg = new GetRegistryNS.GetRegistry(writer);
         // Only the registry step decides the result, so a report whose earlier sections failed
         // still returns its path if this succeeds.
         success = reg.GetRegistryData();
 
-        encoding.Close();
+        writer.Close();
       }
 
       return success == false ? string.Empty : filename;
@@ -267,10 +267,10 @@ namespace Zip2GoNS
 
     private void GetData_WMI(StreamWriter sw)
     {
-      WMIdata q = new WMIdata();
+      WMIdata wmiData = new WMIdata();
       foreach (string sTopic in win32Topics)
       {
-        List<string> strData = q.GetFilteredTopicData(sTopic);
+        List<string> strData = wmiData.GetFilteredTopicData(sTopic);
         // Topics that return null are skipped without a blank separator line.
         if (strData != null)
         {

@@ -94,21 +94,21 @@ namespace Zip2GoNS
       if (!Directory.Exists(folder))
         return (false);
 
-      string text = string.Empty;
+      string dash = string.Empty;
 
       // The dashed rules match the folder path's length, framing it as a heading.
-      sw.WriteLine(text.PadRight(folder.Length, '-'));
+      sw.WriteLine(dash.PadRight(folder.Length, '-'));
       sw.WriteLine(folder);
-      sw.WriteLine(text.PadRight(folder.Length, '-'));
+      sw.WriteLine(dash.PadRight(folder.Length, '-'));
       foreach (string filename in Directory.GetFiles(folder, "*.*"))
       {
         bool pass = true;
 
-        string path = Path.GetExtension(filename);
+        string extension = Path.GetExtension(filename);
         // Files without an extension give an empty string here, so they are still listed.
-        if (path != null)
+        if (extension != null)
         {
-          string ext = path.ToUpper();
+          string ext = extension.ToUpper();
 
           foreach (string txt in excludeList)
           {
