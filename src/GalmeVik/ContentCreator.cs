@@ -520,7 +520,7 @@ namespace GalmeVik
         /// <returns>Fully qualified path to the passed file entry name.</returns>
         private string GetFilePath(string entry, string baseFolder, string subFolder)
         {
-            string tempFolder;
+            string filePath;
             var folder = Path.GetDirectoryName(entry);
             if (!string.IsNullOrEmpty(folder))
             {
@@ -529,24 +529,24 @@ namespace GalmeVik
                     var logicalDrives = Directory.GetLogicalDrives();
                     // The entry is compared with whole drive names such as "C:\", so almost any
                     // rooted file path takes the re-rooting branch.
-                    tempFolder = !logicalDrives.Contains(entry) ? Path.Combine(Path.GetPathRoot(RootDirName), entry.TrimStart('\\')) : entry;
+                    filePath = !logicalDrives.Contains(entry) ? Path.Combine(Path.GetPathRoot(RootDirName), entry.TrimStart('\\')) : entry;
                 }
                 else if (entry.StartsWith(baseFolder, StringComparison.CurrentCultureIgnoreCase))
                 {
-                    tempFolder = Path.Combine(RootDirName, entry);
+                    filePath = Path.Combine(RootDirName, entry);
                 }
                 else
                 {
-                    tempFolder = string.IsNullOrEmpty(subFolder) ? Path.Combine(RootDirName, baseFolder, entry) : Path.Combine(RootDirName, baseFolder, subFolder, entry);
+                    filePath = string.IsNullOrEmpty(subFolder) ? Path.Combine(RootDirName, baseFolder, entry) : Path.Combine(RootDirName, baseFolder, subFolder, entry);
                 }
             }
             else
             {
                 // Reached only for a bare file name, giving RootDirName\baseFolder\subFolder\name.
-                tempFolder = Path.Combine(RootDirName, baseFolder, subFolder, entry);
+                filePath = Path.Combine(RootDirName, baseFolder, subFolder, entry);
             }
 
-            return tempFolder;
+            return filePath;
         }
 
         /// <summary>
